@@ -1,0 +1,18 @@
+public enum AndroidMonth
+{
+	/// <summary>
+	/// Zero-based like java.util.Calendar, while System.DateTime months start at 1.
+	/// </summary>
+	JANUARY = 0,
+	FEBRUARY = 1,
+	MARCH = 2,
+	APRIL = 3,
+	MAY = 4,
+	JUNE = 5,
+	JULY = 6,
+	AUGUST = 7,
+	SEPTEMBER = 8,
+	OCTOBER = 9,
+	NOVEMBER = 10,
+	DECEMBER = 11
+}
