@@ -141,6 +141,7 @@ public class Statistics : MonoBehaviour
 		Statistics.parameterAdditionalValue = parameterAdditionalValue;
 		
 		Thread requestThread = new Thread (LogEventAsync);
+		requestThread.Start ();
 	}
 
 	private static void LogEventAsync()

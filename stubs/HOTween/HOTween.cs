@@ -1,0 +1,7 @@
+// Stands in for the HOTween tweening library, whose namespace the scripts import but do not use.
+namespace Holoville.HOTween
+{
+    internal static class HOTween
+    {
+    }
+}
