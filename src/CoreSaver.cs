@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using System;
+using System.IO;
 
 #pragma warning disable
 /// <summary>
@@ -201,4 +202,53 @@ public class FuseDataSave
     public int RewardConnectedFacebook = 20;
     public int RewardFacebookShared = 20;
     public int RewardTwitterShared = 20;
+}
+
+/// <summary>
+/// Writes and reads the save classes as BinaryFormatter files under Application.persistentDataPath.
+/// </summary>
+public static class CoreSaver
+{
+	static string getPath(string fileName)
+	{
+		return Path.Combine(Application.persistentDataPath, fileName);
+	}
+
+	public static bool checkFileExists(string fileName)
+	{
+		return File.Exists(getPath(fileName));
+	}
+
+	public static void SaveBinaryData(string fileName, object data)
+	{
+		BinaryFormatter bf = new BinaryFormatter();
+		using (FileStream file = File.Create(getPath(fileName)))
+		{
+			bf.Serialize(file, data);
+		}
+	}
+
+	/// <summary>
+	/// Null when the file is missing or cannot be read as a T.
+	/// </summary>
+	public static T LoadBinaryData<T>(string fileName) where T : class
+	{
+		if (!checkFileExists(fileName))
+		{
+			return null;
+		}
+		try
+		{
+			BinaryFormatter bf = new BinaryFormatter();
+			using (FileStream file = File.OpenRead(getPath(fileName)))
+			{
+				return bf.Deserialize(file) as T;
+			}
+		}
+		catch (Exception e)
+		{
+			Debug.LogWarning("Can't load " + fileName + ": " + e.Message);
+			return null;
+		}
+	}
 }
