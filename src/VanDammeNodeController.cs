@@ -460,6 +460,11 @@ public float GetDPos()
         vandDammeController.GetPureVanDamm().InpactForce(new Vector3(0, 0, 0));
     }
 
+    private void StopDeathScreenShots()
+    {
+        GameController.Instance.Recording.StopMakeDeathScreenShots();
+    }
+
     private void CammeraDeathEffectInvoke()
     {
         GameController.Instance.vanDammeCamera.DeathGrayStart();
