@@ -21,7 +21,7 @@ public class LTActionButton : MonoBehaviour {
 	/// <summary>
 	/// A discount of zero or less hides the badge and clears its text, so no "-0%" is ever shown.
 	/// </summary>
-	public void ShowBuyState(int discount){
+	public void ShowBuyState(int discount = 0){
 		playStatePanel.gameObject.SetActive(false);
 		buyStatePanel.gameObject.SetActive(true);
 

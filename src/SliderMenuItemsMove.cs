@@ -130,6 +130,6 @@ public class SliderMenuItemsMove : MonoBehaviour
         {
             return;
         }
-        sliderController.updateElements(ObjectPos, isMiddle: isMiddle);
+        sliderController.updateElements(ObjectPos, true, isMiddle);
     }
 }

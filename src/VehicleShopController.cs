@@ -16,7 +16,7 @@ public class VehicleShopController : GameObjectShopController
     /// </summary>
     public void SetVehicleModel()
     {
-        GameObject vehicleLeftPref = vanDammeNodeController.GetVehiclePrefab(VehicleType);
+        GameObject vehicleLeftPref = vanDammeNodeController.GetVehiclePrefab(VehicleType, true);
         GameObject vehicleRightPref = vanDammeNodeController.GetVehiclePrefab(VehicleType, false);
         leftVehicle = (Instantiate(vehicleLeftPref)).GetComponent<TrackController>();
         rightVehicle = (Instantiate(vehicleRightPref)).GetComponent<TrackController>();

@@ -26,7 +26,7 @@ public class VehiclesSliderController : SliderController
         vehiclesSkinsList = new List<TrackController>();
         for (int i = 0; i < System.Enum.GetValues(typeof(vehicleType)).Length; i++)
         {
-            vehiclesSkinsList.Add(GameController.Instance.vandDammeNode.GetVehiclePrefab((vehicleType)i).GetComponent<TrackController>());
+            vehiclesSkinsList.Add(GameController.Instance.vandDammeNode.GetVehiclePrefab((vehicleType)i, true).GetComponent<TrackController>());
         }
         int index = 0;
         itemNodes = new List<SliderItemController>();
