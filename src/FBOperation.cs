@@ -5,5 +5,6 @@ public enum FBOperation
 	/// </summary>
 	Init = 0,
 	Connect = 1,
-	Post = 2
+	Post = 2,
+	None = 3
 }

@@ -7,13 +7,17 @@ using System;
 /// </summary>
 public class FBSocialController : MonoBehaviour
 {
-    FBOperation currentOperation;
+    FBOperation currentOperation = FBOperation.None;
     Action<bool> currentCallBackAction;
     private string postText;
     private Texture2D postTexure;
     // Use this for initialization
     void Start()
     {
+        SA_Singleton<SPFacebook>.Instance.OnInitCompleteAction += OnInit;
+        SA_Singleton<SPFacebook>.Instance.OnAuthCompleteAction += OnAuth;
+        SA_Singleton<SPFacebook>.Instance.OnPostingCompleteAction += OnPosted;
+        SA_Singleton<SPFacebook>.Instance.OnFocusChangedAction += OnFocusChanged;
         SA_Singleton<SPFacebook>.Instance.Init();
     }
     /// <summary>

@@ -535,6 +535,7 @@ public class GameController : MonoBehaviour {
 
     private void StartVideoRecording()
     {
+        RecordingController.StartVideoRecording();
     }
     #endregion
     #region pause
