@@ -34,6 +34,9 @@ public static class Commands
                 Click(arg);
                 Engine.Step();
                 break;
+            case "drag":
+                Drag(arg);
+                break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                 Engine.Step();
@@ -54,7 +57,7 @@ public static class Commands
             case "quit":
                 return false;
             default:
-                Console.Error.WriteLine("Unknown command: " + words[0] + " (wait N, touch, release, click PATH, key NAME, pause, resume, screen, quit)");
+                Console.Error.WriteLine("Unknown command: " + words[0] + " (wait N, touch, release, click PATH, drag PATH DX, key NAME, pause, resume, screen, quit)");
                 break;
         }
         return !Engine.QuitRequested;
@@ -106,8 +109,26 @@ public static class Commands
             Console.Error.WriteLine(path + " has no button or enabled collider");
             return;
         }
+        go.SendMessage("OnMouseEnter");
         go.SendMessage("OnMouseDown");
         go.SendMessage("OnMouseUp");
+    }
+
+    // A finger presses the collider at the path, slides dx pixels over five frames and rests before lifting.
+    static void Drag(string arg)
+    {
+        int space = arg.LastIndexOf(' ');
+        GameObject go = Find(arg.Substring(0, space));
+        float dx = float.Parse(arg.Substring(space + 1), CultureInfo.InvariantCulture);
+        go.SendMessage("OnMouseDown");
+        for (int i = 0; i < 10; i++)
+        {
+            if (i < 5)
+                Input.mousePosition += new Vector3(dx / 5, 0, 0);
+            Engine.Step();
+        }
+        go.SendMessage("OnMouseUp");
+        Engine.Step();
     }
 
     // What a player would read: the texts of the active UI objects, by path.

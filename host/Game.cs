@@ -25,5 +25,11 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Loading", LoadingScene.Build);
         Engine.RegisterScene("WorkSceneDev", WorkSceneDev.Build);
+        RegisterShopTests();
+        RegisterSocialTests();
     }
+
+    static partial void RegisterShopTests();
+
+    static partial void RegisterSocialTests();
 }

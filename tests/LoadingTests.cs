@@ -13,7 +13,7 @@ public class LoadingTests
         });
         Assert.Contains("Loading Time = ", log);
         Assert.Null(GameObject.Find("Loading"));
-        Assert.NotNull(GameObject.Find("Main Camera"));
+        Assert.NotNull(GameObject.Find("SceneController"));
         Assert.Equal(ThreadPriority.BelowNormal, Application.backgroundLoadingPriority);
     }
 }

@@ -14,6 +14,18 @@ public static class Everyplay
     private static bool recording;
     private static bool paused;
 
+    static Everyplay()
+    {
+        Engine.Resetting += () =>
+        {
+            recording = paused = false;
+            ReadyForRecording = null;
+            RecordingStarted = RecordingStopped = null;
+            UploadDidStart = UploadDidComplete = null;
+            UploadDidProgress = null;
+        };
+    }
+
     public static bool IsSupported()
     {
         return true;

@@ -6,7 +6,12 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        private static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        private static RewardBasedVideoAd instance = new RewardBasedVideoAd();
+
+        static RewardBasedVideoAd()
+        {
+            Engine.Resetting += () => instance = new RewardBasedVideoAd();
+        }
 
         public static RewardBasedVideoAd Instance
         {

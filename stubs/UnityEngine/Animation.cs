@@ -24,13 +24,81 @@ namespace UnityEngine
         public string stringParameter;
     }
 
-    // A clip holds what the art would: its length, its wrap mode and the events placed on it.
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+
+    // Linear between its keys, held flat outside them.
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+        }
+
+        public float Evaluate(float time)
+        {
+            if (time <= keys[0].time)
+                return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (time <= keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
+        }
+    }
+
+    // A clip holds what the art would: its length, its wrap mode, the events placed on it and the curves that move the rig.
     public class AnimationClip : Object
     {
         public float length;
         public WrapMode wrapMode;
         public bool loop;
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        readonly List<KeyValuePair<string, AnimationCurve>> curves = new List<KeyValuePair<string, AnimationCurve>>();
+
+        // Only Transform positions are animated here ("localPosition.x", ".y" or ".z").
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            curves.Add(new KeyValuePair<string, AnimationCurve>(relativePath + "|" + propertyName, curve));
+        }
+
+        internal void Sample(GameObject root, float time)
+        {
+            foreach (KeyValuePair<string, AnimationCurve> c in curves)
+            {
+                string[] p = c.Key.Split('|');
+                Transform t = root.transform;
+                foreach (string part in p[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                    if (t != null)
+                        t = t.Find(part);
+                if (t == null)
+                    continue;
+                Vector3 v = t.localPosition;
+                float value = c.Value.Evaluate(time);
+                if (p[1].EndsWith(".x"))
+                    v.x = value;
+                else if (p[1].EndsWith(".y"))
+                    v.y = value;
+                else
+                    v.z = value;
+                t.localPosition = v;
+            }
+        }
 
         public AnimationClip()
         {
@@ -280,6 +348,7 @@ namespace UnityEngine
                     s.time -= length;
                 }
                 AnimationClip.Fire(s.clip0, gameObject, from, Mathf.Clamp(s.time, 0, length));
+                s.clip0.Sample(gameObject, Mathf.Clamp(s.time, 0, length));
                 if (loops || !s.playing)
                     continue;
                 if (s.wrapMode == WrapMode.ClampForever)

@@ -27,6 +27,9 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        // A reset starts the program anew: the stand-ins of services that live for the whole process start over too.
+        internal static event Action Resetting;
+
         internal class PendingInvoke
         {
             public MonoBehaviour target;
@@ -38,6 +41,8 @@ namespace UnityEngine
         // Clears the scene, the timers, the registries and the input, and points the saves at a folder.
         public static void Reset(string persistentDataPath)
         {
+            if (Resetting != null)
+                Resetting();
             foreach (GameObject go in scene.ToArray())
                 go.DestroyNow();
             scene.Clear();
