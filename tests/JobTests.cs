@@ -2,9 +2,38 @@ using I2.Loc;
 using UnityEngine;
 using Xunit;
 
-// The jobs the other files do not reach: the timed gift, notifications, the hero's quotes, more apps and the language.
+// The jobs the other files do not reach: pause and resume, the timed gift, notifications, the hero's quotes, the
+// Everyplay screen, more apps and the language.
 public class JobTests
 {
+    static float NodeZ { get { return GameController.Instance.vandDammeNode.transform.position.z; } }
+
+    [Fact]
+    public void ThePauseButtonOrLeavingTheAppHoldsTheRunUntilTheCountdownResumesIt()
+    {
+        Play.Returning();
+        Play.Do("touch", "release", "wait 1", "click GameCanvas/TopPanel/PauseButton");
+        float z = NodeZ;
+        Play.Do("wait 2");
+        Assert.Equal(z, NodeZ);
+        Assert.Equal("Pass obstacles", Commands.Find("GameCanvas/PauseScreen/Mission").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Play.Do("click GameCanvas/PauseScreen/ResumeButton");
+        Play.Drive(3);
+        Assert.Null(Commands.Find("GameCanvas/PauseScreen"));
+        Assert.True(NodeZ > z);
+
+        Play.Do("pause", "resume", "wait 2");
+        z = NodeZ;
+        Play.Do("wait 1");
+        Assert.Equal(z, NodeZ);
+        Assert.NotNull(Commands.Find("GameCanvas/PauseScreen/ResumeButton"));
+        Play.Do("click GameCanvas/PauseScreen/ResumeButton");
+        Play.Drive(3);
+        Assert.Equal(gameState.gameStarted, GameController.Instance.getCurrentGameState());
+        Assert.True(NodeZ > z);
+        Play.NoErrors();
+    }
+
     [Fact]
     public void TheGiftAfterTheFirstGamePaysItsCoinsOnceThenTheMenuComes()
     {
@@ -48,6 +77,19 @@ public class JobTests
         Play.Drive(6);
         Assert.Matches("Node/Quotes/Text: (Splits are my cardio.|Never look down.|Legs of steel!)", Commands.Screen());
         Play.NoErrors();
+    }
+
+    [Fact]
+    public void TheEveryplayScreenShowsWhetherRunsAreRecorded()
+    {
+        Play.Returning();
+        Sharing.TurnOnAutoRecord();
+        Play.Do("click GameCanvas/EveryPlayButton");
+        CGEveryplayScreen screen = Commands.Find("GameCanvas/EveryplayScreen").GetComponent<CGEveryplayScreen>();
+        Assert.True(screen.stopRecordImage.enabled);
+        Assert.False(screen.startRecordImage.enabled);
+        Play.Do("click GameCanvas/EveryplayScreen/CloseButton");
+        Assert.Null(Commands.Find("GameCanvas/EveryplayScreen"));
     }
 
     [Fact]

@@ -113,4 +113,12 @@ public class RunTests
         Assert.Equal(gameState.prestartGame, State);
         Play.NoErrors();
     }
+
+    [Fact]
+    public void ObstacleTagsMapToTheirTypesAndAnyOtherTagIsUntagged()
+    {
+        Assert.Equal(obstacleType.headObstacle, RoadObstacleCollider.getObstacleType("headObstacle"));
+        Assert.Equal(obstacleType.Untagged, RoadObstacleCollider.getObstacleType("headobstacle"));
+        Assert.Equal(obstacleType.Untagged, RoadObstacleCollider.getObstacleType("MainCamera"));
+    }
 }

@@ -53,6 +53,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheVehicleShopMakesAnOwnedVehicleTheCurrentOne()
+    {
+        Returning(() =>
+        {
+            SaveManager.Instance.VehicleItemsShop.getPInfo(1).enabled = true;
+            SaveManager.Instance.VehicleItemsShop.SaveData();
+        });
+        Play.Do("click GameCanvas/BottomPanel/VehiclesButton", "wait 0.5", "drag VehiclesScene/SliderMove -80", "wait 1", "click ShopCanvas/PlayButton", "wait 4");
+        Assert.Equal((vehicleType)1, SaveManager.playersDataSave.currentVehicle);
+        Assert.False(GameController.Instance.vehiclesScene.activeSelf);
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void BuyingIsRefusedUnpaidAndUnlocksNothing()
     {
         Returning();
