@@ -25,6 +25,12 @@ public class ShopTests
         Play.Do("wait 5");
     }
 
+    // The hero shop, its carousel moved on from the first hero to the pirate.
+    static void OpenHeroShopAtPirate()
+    {
+        Play.Do("click GameCanvas/BottomPanel/HeroesButton", "wait 0.5", "drag " + HeroSlider + " -50", "wait 1");
+    }
+
     static GMProductInfo Hero(heroType hero)
     {
         return SaveManager.Instance.HeroItemsShop.getPInfo((int)hero);
@@ -41,8 +47,7 @@ public class ShopTests
         Returning(() => Hero(heroType.pirate).enabled = true);
         Resources.Load<GameObject>("pirate/character_control001").GetComponent<PureVanDammeController>().backgroundMusic = Kit.Sound("pirate_theme");
 
-        Play.Do("click GameCanvas/BottomPanel/HeroesButton", "wait 0.5");
-        Play.Do("drag " + HeroSlider + " -50", "wait 1");
+        OpenHeroShopAtPirate();
         Play.Do("click ShopCanvas/PlayButton", "wait 4", "touch", "wait 0.5", "release");
 
         Assert.Equal(heroType.pirate, SaveManager.playersDataSave.currentHero);
@@ -70,8 +75,7 @@ public class ShopTests
     public void BuyingIsRefusedUnpaidAndUnlocksNothing()
     {
         Returning();
-        Play.Do("click GameCanvas/BottomPanel/HeroesButton", "wait 0.5");
-        Play.Do("drag " + HeroSlider + " -50", "wait 1");
+        OpenHeroShopAtPirate();
         Assert.Contains("ShopCanvas/BuyButton/Price: 0.99", Commands.Screen());
 
         string log = Play.Output(() => Play.Do("click ShopCanvas/BuyButton", "wait 1"));
@@ -99,8 +103,7 @@ public class ShopTests
         Assert.Null(IAPManager.FindProductSaleByID("characteryokozuna", out price));
         Assert.Equal(0f, price);
 
-        Play.Do("click GameCanvas/BottomPanel/HeroesButton", "wait 0.5");
-        Play.Do("drag " + HeroSlider + " -50", "wait 1");
+        OpenHeroShopAtPirate();
         Assert.Contains("ShopCanvas/BuyButton/Price: 0.49", Commands.Screen());
         string log = Play.Output(() => Play.Do("click ShopCanvas/BuyButton", "wait 1"));
 

@@ -19,9 +19,9 @@ public static partial class WorkSceneDev
         Anim(top.distanceTextDigit.gameObject, "ScoreUp");
         top.coinsDigitText = Tmp("Coins", top.transform);
         top.coinImage = UI<Image>("CoinImage", top.transform);
-        Anim(top.coinImage.gameObject, "CoinPickUp").clip = top.coinImage.GetComponent<Animation>().GetClip("CoinPickUp");
+        Anim(top.coinImage.gameObject, "CoinPickUp");
         top.coinGoldModePanel = UI("GoldMode", top.transform).transform;
-        Anim(top.coinGoldModePanel.gameObject, "GoldModeSet").clip = top.coinGoldModePanel.GetComponent<Animation>().GetClip("GoldModeSet");
+        Anim(top.coinGoldModePanel.gameObject, "GoldModeSet");
         top.pauseButton = Btn("PauseButton", top.transform, top, "PauseButtonPressed");
         top.settingsButton = Btn("SettingsButton", top.transform, top, "SettingsButtonPressed");
         Btn("CoinsAddButton", top.transform, top, "CoinsAddButtonPressed");
@@ -80,7 +80,6 @@ public static partial class WorkSceneDev
 
         CGDaylyAchievmentNotify notify = UI<CGDaylyAchievmentNotify>("AchievmentNotify", canvasRoot, false);
         notify.theAnimation = Anim(notify.gameObject, Clip("showAchievmentsNotify", 1f, 1f, "showAnimationFinished"), Clip("hideAchievmentsNotify", 0.5f));
-        notify.theAnimation.clip = notify.theAnimation.GetClip("showAchievmentsNotify");
         notify.descriptionText = Tmp("Description", notify.transform);
         notify.descriptionText2 = Tmp("Description2", notify.transform);
         canvas.daylyAchievmentsCompleteScreen = notify;
