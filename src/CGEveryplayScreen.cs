@@ -40,11 +40,11 @@ public class CGEveryplayScreen : MonoBehaviour
 
 	public void onShowLastVideoButtonPressed()
 	{
-		
+		RecordingController.ShowLastVideo();
 	}
 	
 	public void onShowEveryplayScreenButtonPressed()
 	{
-		
+		RecordingController.ShowEveryplayScreen();
 	}
 }

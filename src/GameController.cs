@@ -210,6 +210,7 @@ public class GameController : MonoBehaviour {
     {
         vandDammeNode.Pause();
         roadGenerator.Pause();
+        RecordingController.PauseVideoRecording();
         // Scaled time stops here; Update compensates for this in the back-key timer.
         Time.timeScale = 0;
     }
@@ -218,6 +219,7 @@ public class GameController : MonoBehaviour {
     {
         vandDammeNode.Resume();
         roadGenerator.Resume();
+        RecordingController.ResumeVideoRecording();
         Time.timeScale = 1;
     }
 
@@ -361,6 +363,7 @@ public class GameController : MonoBehaviour {
         }
 
         currentGameState = gameState.endGame;
+        RecordingController.StopVideoRecording();
 
         vanDamme.vanDammeNodeController.EndGame();
 

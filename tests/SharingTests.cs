@@ -26,17 +26,26 @@ public static class Sharing
 public class RecordingTests
 {
     [Fact]
-    public void RunIsRecordedWhenAutoRecordIsOnOutsideTheTutorial()
+    public void RunIsRecordedWhenAutoRecordIsOnOutsideTheTutorialPausedWithItStoppedAtItsEndAndPlayedBack()
     {
-        string log = Play.Output(() =>
+        Play.Returning();
+        Sharing.TurnOnAutoRecord();
+        string log = Play.Output(() => Play.Do("click GameCanvas/EveryPlayButton", "click GameCanvas/EveryplayScreen/LastVideoButton"));
+        Assert.Contains("[Everyplay] Show", log);
+        log = Play.Output(() =>
         {
-            Play.Returning();
-            Sharing.TurnOnAutoRecord();
-            Play.Do("touch", "wait 2");
+            Play.Do("click GameCanvas/EveryplayScreen/CloseButton", "touch", "release", "wait 1.2");
+            Assert.NotNull(Commands.Find("GameCanvas/TopPanel/Rec"));
+            Play.Do("click GameCanvas/TopPanel/PauseButton", "click GameCanvas/PauseScreen/ResumeButton");
+            Play.Drive(10);
+            Play.Drive(5, crash: true);
+            Play.Do("click GameCanvas/EveryPlayButton", "click GameCanvas/EveryplayScreen/LastVideoButton");
         });
-        Assert.Contains("[Everyplay] StartRecording", log);
+        Assert.Matches("StartRecording\\s+\\[Everyplay\\] PauseRecording\\s+\\[Everyplay\\] ResumeRecording", log);
+        Assert.Matches("StopRecording\\s+\\[Everyplay\\] SetMetadata Points = " + SaveManager.playersDataSave.BestPoints + "\\s", log);
+        Assert.True(SaveManager.playersDataSave.BestPoints > 0);
+        Assert.Contains("[Everyplay] PlayLastRecording", log);
         Assert.Equal(1, PlayerPrefs.GetInt("EveryPlayRecorded"));
-        Assert.NotNull(Commands.Find("GameCanvas/TopPanel/Rec"));
         Play.NoErrors();
     }
 
