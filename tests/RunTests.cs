@@ -58,6 +58,8 @@ public class RunTests
         Assert.True(Ahead().transform.position.z > NodeZ + 10);
         DriveUntil(() => Save.LevelPoints == 3);
         Assert.Contains("GameCanvas/TopPanel/Distance: 3", Commands.Screen());
+        AudioSource roadMusic = GameController.Instance.audioController.roadAudioSource;
+        Assert.True(roadMusic.isPlaying && roadMusic.clip.name.EndsWith("_music"));
         DriveUntil(() => State != gameState.gameStarted, true);
         Play.Do("wait 3.5");
         Assert.Equal(gameState.prestartGame, State);
@@ -68,15 +70,17 @@ public class RunTests
     }
 
     [Fact]
-    public void DoingTheSplitsBesideACarPushesItOverForACoinAndTheRunGoesOn()
+    public void DoingTheSplitsBesideACarPushesItOverForACoinCountedByThePushMissionAndTheRunGoesOn()
     {
-        Menu();
-        Play.Do("touch");
+        Launch(s => { s.genTutorial = false; s.currentTask = 1; });
+        Play.Do("wait 6", "touch");
         DriveUntil(() => Ahead() is RoadObstacle o && o.name.EndsWith("_car") && NodeZ > o.transform.position.z - 1.5f);
         RoadObstacle car = Ahead();
         Play.Do("release", "wait 0.3");
         Assert.Equal(1, Save.CoinsCount);
         Assert.False(car.isCrashed());
+        Assert.Equal(taskType.push, GameController.Instance.achievmentsManager.tasksManager.GetCurrentTask().type);
+        Assert.Equal(1, GameController.Instance.achievmentsManager.tasksManager.GetCurrentTask().currentValue);
         DriveUntil(() => car.isPassed());
         Assert.Equal(gameState.gameStarted, State);
         Assert.Equal(1, Save.LevelPoints);

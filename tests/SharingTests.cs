@@ -73,16 +73,21 @@ public class DeathGifShare
     public readonly string DataPath;
     public readonly string Log;
     public readonly int Frames;
+    public readonly string FirstTapLog, FirstTapState;
+    public readonly bool FirstTapShowsShareAndMinimise;
 
     public DeathGifShare()
     {
         string data = null;
-        Log = Play.Output(() =>
+        FirstTapLog = Play.Output(() =>
         {
             data = Play.Returning();
             Sharing.DieAndReturnToMenu();
             Play.Do("click GameCanvas/DeathPhotoPanel/Photo/PhotoImage", "wait 1");
         });
+        FirstTapState = WorkSceneDev.canvas.deathPhotoPanel.GetComponent<Animator>().CurrentState;
+        FirstTapShowsShareAndMinimise = Commands.Find("GameCanvas/DeathPhotoPanel/ShareButton") != null && Commands.Find("GameCanvas/DeathPhotoPanel/MinimiseButton") != null;
+        Log = Play.Output(() => Play.Do("click GameCanvas/DeathPhotoPanel/Photo/PhotoImage", "wait 1"));
         DataPath = data;
         Frames = WorkSceneDev.game.screenCapture.TexturesCount();
     }
@@ -100,6 +105,15 @@ public class DeathGifTests : IClassFixture<DeathGifShare>
     public DeathGifTests(DeathGifShare share)
     {
         this.share = share;
+    }
+
+    [Fact]
+    public void TheFirstTapEnlargesTheRestingPhotoAndTheSecondShares()
+    {
+        Assert.Equal("ShowDeathPhotoTap", share.FirstTapState);
+        Assert.True(share.FirstTapShowsShareAndMinimise);
+        Assert.DoesNotContain("[SPShareUtility]", share.FirstTapLog);
+        Assert.Contains("[SPShareUtility] FacebookShare ", share.Log);
     }
 
     [Fact]
@@ -148,7 +162,7 @@ public class DeathStillTests
             {
                 Play.Returning();
                 Sharing.DieAndReturnToMenu();
-                Play.Do("click GameCanvas/DeathPhotoPanel/Photo/PhotoImage", "wait 1");
+                Play.Do("click GameCanvas/DeathPhotoPanel/Photo/PhotoImage", "click GameCanvas/DeathPhotoPanel/ShareButton", "wait 1");
             });
             Assert.Contains("[SPShareUtility] FacebookShare ", log);
             Assert.DoesNotContain("[Giphy]", log);
@@ -184,7 +198,7 @@ public class SharingTestScreenTests
     }
 
     [Fact]
-    public void AdmobTestScreenShowsTheLaunchAdAndThenAVideo()
+    public void AdmobTestScreenShowsTheLaunchAdAVideoAndARewardedVideo()
     {
         string log = Play.Output(() =>
         {
@@ -200,6 +214,9 @@ public class SharingTestScreenTests
         Assert.Contains("AdManager: Video Ads Failed", log);
         Assert.Contains("AdManager: Video Ads Completed Sucessfully", log);
         Assert.Equal("Show video ad", Commands.Find("Canvas/AdmobTest/DebugText").GetComponent<Text>().text);
+
+        Play.Do("click Canvas/AdmobTest/ShowRewardedButton");
+        Assert.Equal("Reward video TAKE", Commands.Find("Canvas/AdmobTest/DebugText").GetComponent<Text>().text);
         Assert.Empty(Engine.Errors);
     }
 }

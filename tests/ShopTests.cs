@@ -48,6 +48,7 @@ public class ShopTests
         Resources.Load<GameObject>("pirate/character_control001").GetComponent<PureVanDammeController>().backgroundMusic = Kit.Sound("pirate_theme");
 
         OpenHeroShopAtPirate();
+        Assert.Contains("ShopCanvas/ItemName: Pirate\n", Commands.Screen());
         Play.Do("click ShopCanvas/PlayButton", "wait 4", "touch", "wait 0.5", "release");
 
         Assert.Equal(heroType.pirate, SaveManager.playersDataSave.currentHero);

@@ -29,6 +29,8 @@ public static partial class Scenes
 
     static void AdmobTestScene()
     {
+        WorkSceneDev.BuildTestController();
+        WorkSceneDev.BuildTestSaves();
         AdManager ads = Add<AdManager>("AdManager");
         Add<AdMob>("AdMob", ads.transform);
 

@@ -110,6 +110,7 @@ public static partial class WorkSceneDev
         RoadController road = go.AddComponent<RoadController>();
         road.RoadType = type;
         road.roadBounds = new Bounds(Vector3.zero, new Vector3(10, 1, 30));
+        road.backRoadMusic = Sound(name + "_music", 30f);
         road.obstaclesController = go.AddComponent<ObstaclesGenerator>();
         road.obstaclesController.RoadObstacleAssetsPrefab = obstacles;
         road.obstaclesController.evenMinDistance_death = 6;
@@ -118,7 +119,8 @@ public static partial class WorkSceneDev
         return road;
     }
 
-    // An obstacle whose collider sits where the pose must avoid it: a push happens when the vehicles turn into it from beside.
+    // An obstacle whose collider sits where the pose must avoid it: a push happens when the vehicles turn into it from beside,
+    // and the obstacle plays its push or crash clip.
     static GameObject Obstacle(string name, obstacleType type, obstacleGenType genType, Vector3 center, Vector3 size)
     {
         GameObject go = Prefab(name);
@@ -144,6 +146,9 @@ public static partial class WorkSceneDev
         collider.crashParticles = new List<ParticleSystem>();
         collider.pushParticles = new List<ParticleSystem>();
         collider.hitFrontEdge = 0.5f;
+        collider.pushAnimation = Clip(name + "_push", 0.5f);
+        collider.crashAnimation = Clip(name + "_crash", 0.5f);
+        Anim(go, collider.pushAnimation, collider.crashAnimation);
         obstacle.obstacleColliders = new List<RoadObstacleCollider> { collider };
         GameObject coins = Obj("CoinNode", go.transform);
         obstacle.CoinNode = coins;
@@ -164,7 +169,7 @@ public static partial class WorkSceneDev
             GameObject go = Prefab("character_control001");
             go.transform.localPosition = new Vector3(0, SitY, 0);
             PureVanDammeController pure = go.AddComponent<PureVanDammeController>();
-            pure.quotes = new List<string> { "quote", "quote", "quote" };
+            pure.quotes = hero == heroType.vanDamm.ToString() ? new List<string> { "quote", "quote", "quote" } : new List<string>();
             pure.decorElements = new List<CharacterDecor>();
             pure.decorRigidBodies = new List<Rigidbody>();
             pure.head = Obj("head", go.transform).AddComponent<HeadController>();

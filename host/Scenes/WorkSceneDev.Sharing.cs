@@ -44,10 +44,12 @@ public static partial class WorkSceneDev
         // The death photo: a flipbook of the captured frames that enlarges on tap and shares them as a GIF.
         CGDeathPhoto photo = UI<CGDeathPhoto>("DeathPhotoPanel", canvasRoot, false);
         photo.gameObject.AddComponent<AudioSource>();
-        AnimatorOf(photo.gameObject,
+        Animator photoAnimator = AnimatorOf(photo.gameObject,
             Clip("ShowDeathPhoto", 0.5f, 0.1f, "PlaySFX"),
             Clip("ShowDeathPhotoBestScore", 1f, 0.1f, "PlaySFX", 0.6f, "PlayStampAudio", 0.6f, "PlayStampParticles"),
             Clip("HideDeathPhoto", 0.3f), Clip("ShowDeathPhotoTap", 0.3f), Clip("HideDeathPhotoTap", 0.3f));
+        photoAnimator.AddTransition("ShowDeathPhoto", "HideDeathPhoto");
+        photoAnimator.AddTransition("ShowDeathPhotoBestScore", "HideDeathPhoto");
         photo.splashGO = UI<Image>("Splash", photo.transform).gameObject;
         photo.deathPhoto = (RectTransform)UI("Photo", photo.transform).transform;
         Button image = Btn("PhotoImage", photo.deathPhoto, photo, "PhotoImagePressed");

@@ -382,12 +382,20 @@ namespace UnityEngine
         Dictionary<string, AnimationClip> stateClips = new Dictionary<string, AnimationClip>();
         [NonSerialized]
         Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [NonSerialized]
+        Dictionary<string, string> exits = new Dictionary<string, string>();
         string state;
         float time;
 
         public void AddState(string name, AnimationClip clip)
         {
             stateClips[name] = clip;
+        }
+
+        // A transition of the controller: when the clip of state `from` ends, the state becomes `to`.
+        public void AddTransition(string from, string to)
+        {
+            exits[from] = to;
         }
 
         public string CurrentState
@@ -451,6 +459,7 @@ namespace UnityEngine
             Animator a = (Animator)source;
             stateClips = new Dictionary<string, AnimationClip>(a.stateClips);
             parameters = new Dictionary<string, object>(a.parameters);
+            exits = new Dictionary<string, string>(a.exits);
         }
 
         internal override void Tick(float dt)
@@ -470,6 +479,9 @@ namespace UnityEngine
                 time -= c.length;
             }
             AnimationClip.Fire(c, gameObject, from, Math.Min(time, c.length));
+            string next;
+            if (!c.loop && time >= c.length && CurrentState == was && exits.TryGetValue(was, out next))
+                Play(next);
         }
     }
 }
