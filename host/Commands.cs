@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -131,7 +132,8 @@ public static class Commands
         Engine.Step();
     }
 
-    // What a player would read: the texts of the active UI objects, by path.
+    // What a player would see: the texts of the active UI objects and the buttons that can be pressed, by path, and in
+    // a run the obstacles on the road ahead with the distance from the hero to their near end.
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -140,7 +142,15 @@ public static class Commands
             string text = t.GetComponent<TextMeshProUGUI>() != null ? t.GetComponent<TextMeshProUGUI>().text : t.GetComponent<Text>() != null ? t.GetComponent<Text>().text : null;
             if (!string.IsNullOrEmpty(text))
                 sb.Append(Path(t)).Append(": ").Append(text.Replace("\n", " ")).Append('\n');
+            Button button = t.GetComponent<Button>();
+            if (button != null && button.enabled && button.interactable)
+                sb.Append(Path(t)).Append(" [button]\n");
         }
+        if (GameController.Instance == null || GameController.Instance.getCurrentGameState() != gameState.gameStarted)
+            return sb.ToString();
+        float z = GameController.Instance.vandDammeNode.transform.position.z;
+        foreach (RoadObstacle o in UnityEngine.Object.FindObjectsOfType<RoadObstacle>().Where(o => o.getTailMark().Transform.position.z > z).OrderBy(o => o.getHeadMark().Transform.position.z))
+            sb.Append(Path(o.transform)).Append(": ").Append((o.getHeadMark().Transform.position.z - z).ToString("0.0", CultureInfo.InvariantCulture)).Append(" ahead\n");
         return sb.ToString();
     }
 

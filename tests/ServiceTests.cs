@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using PlayFab;
@@ -116,21 +117,16 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TitleDataFromTheServerReachesTheFuseValuesAndTheirFile()
+    public void TitleDataGivenInItsFileReachesTheFuseValuesTheOfferAndTheirFileAndAnUnreadableValueIsSkipped()
     {
-        PlayFabClientAPI.TitleData["lottery_cost"] = "300";
-        PlayFabClientAPI.TitleData["gift_reward_0"] = "15";
-        try
-        {
-            Play.Boot("WorkSceneDev");
-            Play.Do("wait 1");
-        }
-        finally
-        {
-            PlayFabClientAPI.TitleData.Clear();
-        }
-        Assert.Equal(300, SaveManager.fuseDataSave.LotteryTicketPrice);
+        Play.Returning(s => File.WriteAllText(Path.Combine(Application.persistentDataPath, PlayFabClientAPI.TitleDataFile),
+            "reward_connected_facebook\t35\ngift_reward_0\t15\nlottery_cost\tmany\n"));
         Assert.Equal(15, WorkSceneDev.canvas.giftController.GiftShowCoins[0]);
-        Assert.Equal(300, CoreSaver.LoadBinaryData<FuseDataSave>("FuseData.dat").LotteryTicketPrice);
+        Assert.Equal(100, SaveManager.fuseDataSave.LotteryTicketPrice);
+        Assert.Equal(35, CoreSaver.LoadBinaryData<FuseDataSave>("FuseData.dat").RewardConnectedFacebook);
+        Assert.Contains("GameCanvas/ProposalPanel/Reward: +35\n", Commands.Screen());
+        int coins = SaveManager.playersDataSave.CoinsCount;
+        Play.Do("click GameCanvas/ProposalPanel/FacebookConnect/Button", "wait 3");
+        Assert.Equal(coins + 35, SaveManager.playersDataSave.CoinsCount);
     }
 }

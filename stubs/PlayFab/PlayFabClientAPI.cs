@@ -1,6 +1,7 @@
 // Stands in for the PlayFab client SDK: a game server that logs in by custom id, serves title data and takes events.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using PlayFab.ClientModels;
 using UnityEngine;
 
@@ -20,8 +21,9 @@ namespace PlayFab
 
     public static class PlayFabClientAPI
     {
-        // The title's data on the server: empty until given in code.
-        public static readonly Dictionary<string, string> TitleData = new Dictionary<string, string>();
+        // The title's data on the server, as its operator sets it: one `key<TAB>value` a line in this file of the
+        // persistent data folder.
+        public const string TitleDataFile = "TitleData.txt";
 
         private static readonly Dictionary<string, string> accounts = new Dictionary<string, string>();
         private static bool loggedIn;
@@ -47,8 +49,17 @@ namespace PlayFab
 
         public static void GetTitleData(GetTitleDataRequest request, Action<GetTitleDataResult> resultCallback, ErrorCallback errorCallback, object customData)
         {
-            Debug.Log("[PlayFab] GetTitleData - " + TitleData.Count + " keys");
-            resultCallback(new GetTitleDataResult { Data = new Dictionary<string, string>(TitleData) });
+            Dictionary<string, string> data = new Dictionary<string, string>();
+            string file = Path.Combine(Application.persistentDataPath, TitleDataFile);
+            if (File.Exists(file))
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] pair = line.Split(new[] { '\t' }, 2);
+                    if (pair.Length == 2)
+                        data[pair[0]] = pair[1];
+                }
+            Debug.Log("[PlayFab] GetTitleData - " + data.Count + " keys");
+            resultCallback(new GetTitleDataResult { Data = data });
         }
 
         public static void WriteTitleEvent(WriteTitleEventRequest request, Action<WriteEventResponse> resultCallback, ErrorCallback errorCallback, object customData)
