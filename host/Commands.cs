@@ -146,7 +146,7 @@ public static class Commands
             if (button != null && button.enabled && button.interactable)
                 sb.Append(Path(t)).Append(" [button]\n");
         }
-        if (GameController.Instance == null || GameController.Instance.getCurrentGameState() != gameState.gameStarted)
+        if (GameObject.Find("SceneController") == null || GameController.Instance.getCurrentGameState() != gameState.gameStarted)
             return sb.ToString();
         float z = GameController.Instance.vandDammeNode.transform.position.z;
         foreach (RoadObstacle o in UnityEngine.Object.FindObjectsOfType<RoadObstacle>().Where(o => o.getTailMark().Transform.position.z > z).OrderBy(o => o.getHeadMark().Transform.position.z))

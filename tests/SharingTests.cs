@@ -186,14 +186,13 @@ public class SharingTestScreenTests
             Play.Boot("SocialTestController");
             Play.Do("wait 0.1", "click Canvas/SocialTestController/FBPostButton");
         });
-        Text debug = Commands.Find("Canvas/SocialTestController/DebugText").GetComponent<Text>();
         Assert.Contains("Screen texture - 64x64", log);
         Assert.Contains("[SPFacebook] PostImage Bramevo \n" + SaveManager.gameUrl, log);
-        Assert.Equal("Operation complete. Result - True", debug.text);
+        Assert.Contains("Canvas/SocialTestController/DebugText: Operation complete. Result - True\n", Commands.Screen());
 
         log = Play.Output(() => Play.Do("click Canvas/SocialTestController/TWPostButton"));
         Assert.Contains("[SPTwitter] Post " + SaveManager.gameName, log);
-        Assert.Equal("Operation complete. Result - True", debug.text);
+        Assert.Contains("Canvas/SocialTestController/DebugText: Operation complete. Result - True\n", Commands.Screen());
         Assert.Empty(Engine.Errors);
     }
 
