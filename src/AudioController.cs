@@ -216,11 +216,10 @@ public class AudioController : MonoBehaviour
 		if (soundOn)
 			return;
 		
+		soundOn = true;
 		foreach (KeyValuePair<int, AudioMetadata> pair in soundSorcesDictionary) 
 			if (pair.Value.musicClip != null)
-				playAudio(pair.Value.gameObject, pair.Value.gameObject.GetComponent<AudioSource>().clip, pair.Value.gameObject.GetComponent<AudioSource>().loop, pair.Value.volume, pair.Value.shouldClean);
-
-		soundOn = true;
+				playAudio(pair.Value.gameObject, pair.Value.musicClip, pair.Value.loop, pair.Value.volume, pair.Value.shouldClean);
 	}
 
 	private void playMusic(GameObject audioGameObject, AudioClip musicAudioClip)
@@ -276,6 +275,8 @@ public class AudioController : MonoBehaviour
 			if (!soundSorcesDictionary.ContainsKey(audioGameObject.GetInstanceID()))
 				soundSorcesDictionary.Add(audioGameObject.GetInstanceID(), sm);
 		}
+		sm.musicClip = audioClip;
+		sm.loop = loop;
 
 		if (!soundOn)
 			return;

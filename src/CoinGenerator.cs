@@ -117,6 +117,7 @@ public class CoinGenerator : MonoBehaviour
 
     public void ReturnCoinToPull(Coin old_coin)
     {
+        old_coin.inUse = false;
         old_coin.rectTransform.gameObject.SetActive(false);
     }
 

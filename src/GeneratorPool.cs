@@ -155,11 +155,11 @@ public class GeneratorPool : MonoBehaviour
                                 T poolComp = getPoolComponent<T>(pooledObj.GO);
                                 return poolComp;
                             }
-                            if (!onlyPooled)
-                            {
-                                T newPoolComp = instantiateNewObject<T>(objectPrefabs[n]);
-                                return newPoolComp;
-                            }
+                        }
+                        if (!onlyPooled)
+                        {
+                            T newPoolComp = instantiateNewObject<T>(objectPrefabs[n]);
+                            return newPoolComp;
                         }
                     }
                     else

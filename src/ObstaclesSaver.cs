@@ -190,6 +190,7 @@ public class ObstaclesSaver : MonoBehaviour
         }
 
         // Each passed obstacle adds exactly one point.
+        ObstacleInfos[ID].passCount++;
         SaveManager.playersDataSave.LevelPoints++;
         SaveManager.playersDataSave.ObstaclesLevelPassed++;
         SaveManager.playersDataSave.TotalObstaclesPassed++;

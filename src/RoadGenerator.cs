@@ -261,11 +261,9 @@ public class RoadGenerator : MonoBehaviour
         // Check on show banner
 
         int bp = SaveManager.playersDataSave.BestPoints; 
-        // Both conditions hold only when BestPoints is exactly 1, which the bp >= 5 guard
-        // excludes, so this banner call is never reached.
         if(bp >=5)
         {
-            if(levelObstaclesGenerated == bp + 1 && levelObstaclesGenerated == 2)
+            if(levelObstaclesGenerated == bp + 1)
             {
                 resultBanner.ShowBanner(nextObstacle.getTailMark().Transform.position.z + 2.5f,bp+1);
             }

@@ -102,7 +102,8 @@ public class RoadObstacleCollider : MonoBehaviour
        {
 	       obstacleCollider = GetComponent<Collider>();
 	       	
-	       	SetRigidbodies();
+	       	if (startPosList == null && startRotationList == null)
+	       		SetRigidbodies();
        }
 
        private void SetRigidbodies()

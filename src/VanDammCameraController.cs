@@ -206,7 +206,7 @@ public class VanDammCameraController : MonoBehaviour {
 
 			// Within 0.1 the koef snaps to target and adjusting stops.
 			if ( System.Math.Abs( targetZoomKoef - currentZoomKoef ) < 0.1f ) {
-				prevZoomKoef = targetZoomKoef;
+				currentZoomKoef = prevZoomKoef = targetZoomKoef;
 				shouldAdjustCamera = false;
 			}
 		} else {

@@ -301,9 +301,9 @@ public float GetDPos()
     void Awake()
     {
         transformCached = gameObject.transform;
-        CurrentSpeedMove = _StartSpeedMove;
         SetDefaults();
         CheckValues();
+        CurrentSpeedMove = _StartSpeedMove;
         isPaused = false;
         gameMenuController = GameController.Instance.canvasGame;
         obstacleChangePassed = 0;

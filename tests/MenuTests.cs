@@ -104,7 +104,7 @@ public class MenuTests
     {
         string data = RunTests.Launch(s => s.genTutorial = false);
         Play.Do("wait 6", "click GameCanvas/TopPanel/SettingsButton", "click GameCanvas/SettingsScreen(Clone)/MusicButton",
-            "click GameCanvas/SettingsScreen(Clone)/ShadowsButton");
+            "click GameCanvas/SettingsScreen(Clone)/ShadowsButton", "click GameCanvas/SettingsScreen(Clone)/SoundButton");
         Assert.False(Shown("SettingsScreen(Clone)/MusicButton/MusicOn") || Shown("SettingsScreen(Clone)/ShadowsButton/ShadowsOn"));
         Play.Do("click GameCanvas/SettingsScreen(Clone)/CloseButton");
         Assert.False(Shown("SettingsScreen(Clone)"));
@@ -117,6 +117,10 @@ public class MenuTests
         Assert.False(Shown("SettingsScreen(Clone)/MusicButton/MusicOn"));
         Play.Do("click GameCanvas/SettingsScreen(Clone)/MusicButton");
         Assert.True(GameController.Instance.audioController.GetComponent<AudioSource>().isPlaying);
+        AudioSource roadMusic = GameController.Instance.audioController.roadAudioSource;
+        Assert.False(roadMusic.isPlaying);
+        Play.Do("click GameCanvas/SettingsScreen(Clone)/SoundButton");
+        Assert.True(roadMusic.isPlaying && roadMusic.loop && roadMusic.clip.name.EndsWith("_music"));
         Play.NoErrors();
     }
 

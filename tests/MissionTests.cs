@@ -24,6 +24,7 @@ public class MissionTests
         int coins = SaveManager.playersDataSave.CoinsCount;
         Play.Do("click GameCanvas/MissionPanel/RewardButton", "wait 3", "click GameCanvas/MissionPanel/RewardButton", "wait 3");
         Assert.Equal(coins + tasks.tasks[0].reward, SaveManager.playersDataSave.CoinsCount);
+        Assert.NotNull(CoinGenerator.Instance.GetCoinFromPull());
         Assert.Equal(1, SaveManager.playersDataSave.missionsPassed);
         Assert.Equal(taskType.push, tasks.GetCurrentTask().type);
         Play.NoErrors();

@@ -119,6 +119,42 @@ public class RunTests
     }
 
     [Fact]
+    public void ARunNearingTheBestScoreShowsItsBannerAtTheObstacleThatBeatsIt()
+    {
+        Launch(s => { s.genTutorial = false; s.BestPoints = 5; });
+        Play.Do("wait 6", "touch");
+        ResultBannerController banner = GameController.Instance.roadGenerator.resultBanner;
+        DriveUntil(() => banner.gameObject.activeSelf);
+        Assert.Equal("6", banner.bestResultText.text);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void OnceARunStartsTheCameraZoomSettlesOnTheNodesZoom()
+    {
+        Menu();
+        Camera camera = GameController.Instance.vanDammeCamera.GetComponent<Camera>();
+        float prestartSize = camera.orthographicSize;
+        Play.Do("touch");
+        Play.Drive(2);
+        Assert.Equal(prestartSize / (1.4f * 1.2f) * GameController.Instance.vandDammeNode.getCameraZoomKoef(), camera.orthographicSize, 3);
+    }
+
+    [Fact]
+    public void AnObstacleInitialisedBeforeItsStartCapturesItsRigidbodiesOnce()
+    {
+        Menu();
+        RoadObstacle obstacle = RoadObstacle.getFromPool(RoadObstaclesPool.instance.objectPrefabs[0]);
+        RoadObstacleCollider collider = obstacle.obstacleColliders[0];
+        GameObject part = new GameObject("part");
+        part.AddComponent<Rigidbody>();
+        collider.rigidBodyParentslist.Add(part);
+        obstacle.Init();
+        Play.Do("wait 0.1");
+        Assert.Single(collider.rigidBodiesList);
+    }
+
+    [Fact]
     public void ObstacleTagsMapToTheirTypesAndAnyOtherTagIsUntagged()
     {
         Assert.Equal(obstacleType.headObstacle, RoadObstacleCollider.getObstacleType("headObstacle"));
