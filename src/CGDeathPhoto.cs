@@ -247,6 +247,7 @@ public class CGDeathPhoto : MonoBehaviour
 		// The photo shrinks whether or not sharing succeeded; only success counts toward the
 		// achievement.
 		theAnimator.Play ("HideDeathPhotoTap");
+		SetPhotoButtons (false);
 		if (succeed) {
 			GameController.Instance.achievmentsManager.VideoShared ();
 		}

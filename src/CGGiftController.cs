@@ -106,7 +106,8 @@ public class CGGiftController : MonoBehaviour
     {
         Invoke("CheckNotificationDelayed", 1.2f);
         theAnimation.Play("HideGift");
-        GameController.Instance.PrestartMenu(0f, 1.4f);
+        if (shouldPrestart)
+            GameController.Instance.PrestartMenu(0f, 1.4f);
     }
 
     private void CheckNotificationDelayed()

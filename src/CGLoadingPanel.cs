@@ -20,6 +20,8 @@ public class CGLoadingPanel : MonoBehaviour
 		updateSlider = true;
 
 		LoadingSlider.value = 0;
+
+		currentLoadValue = 0;
 	}
 
 	public void Hide(float delay)

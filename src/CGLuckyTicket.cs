@@ -818,15 +818,15 @@ public class CGLuckyTicket : MonoBehaviour
 				Invoke("ShowBuyParticles",0.1f);
 			}
 
-			// When two slots hold the same product, only one of them keeps its action button.
-			for(int j=0; j<MAX_SLOTS_COUNT; j++)
+			// When two slots hold the same product, only one of them keeps its action button: the
+			// picked slot's, else the first slot's.
+			for(int j=0; j<i; j++)
 			{
-				if (i!=j)
+				if (luckySlots[i].gameObject != selectedObject)
 				{
 					if(pInfos[i]==pInfos[j])
 					{
-						bonusActionList[i].gameObject.SetActive(true);
-						bonusActionList[j].gameObject.SetActive(false);
+						bonusActionList[i].gameObject.SetActive(false);
 						break;
 					}
 					
@@ -1010,9 +1010,9 @@ public class CGLuckyTicket : MonoBehaviour
 
 	public void purchaseSucceed(string productID)
 	{
-		// Purchase callbacks can arrive after the screen has closed; the inactive screen then
-		// ignores them.
-		if(!gameObject.activeSelf)
+		// Purchase callbacks can arrive after the screen has closed or been destroyed; the screen
+		// then ignores them.
+		if(this == null || !gameObject.activeSelf)
 		{
 			return;
 		}
@@ -1042,11 +1042,11 @@ public class CGLuckyTicket : MonoBehaviour
 
 		int sectionIndex = -1;
 
-		// The purchased product is matched to a slot by localIDIndex, and only the first matching
-		// slot is unlocked.
+		// The purchased product is matched to a slot by the product itself (a hero and a vehicle can
+		// share a localIDIndex), and only the first matching slot is unlocked.
 		for(int i=0; i<MAX_SLOTS_COUNT; i++)
 		{
-			if(pInfos[i].localIDIndex == purchasedProduct.localIDIndex)
+			if(pInfos[i] == purchasedProduct)
 			{
 				sectionIndex = i;
 				pInfos[i].enabled = true;

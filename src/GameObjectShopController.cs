@@ -52,6 +52,9 @@ public class GameObjectShopController : MonoBehaviour
     {
         SetColored();
 
+        if (vertexColorSetters == null)
+            return;
+
         for (int i = 0; i < vertexColorSetters.Length; i++)
         {
             Color defClr = vertexColorSetters[i].DeffaultColor;

@@ -21,6 +21,8 @@ public class Loading : MonoBehaviour {
         // Real time is used so the logged duration ignores Time.timeScale.
         float _loadStartTime = Time.realtimeSinceStartup;
         AsyncOperation async = new AsyncOperation();
+        // Kept across the load so this coroutine resumes once the new scene has replaced this one.
+        DontDestroyOnLoad(gameObject);
         async = Application.LoadLevelAsync("WorkSceneDev");
 
         // Waits one frame per check until the scene has fully loaded.
@@ -30,5 +32,6 @@ public class Loading : MonoBehaviour {
         }
         Application.backgroundLoadingPriority = ThreadPriority.BelowNormal;
         Debug.Log("Loading Time = " + (Time.realtimeSinceStartup-_loadStartTime));
+        Destroy(gameObject);
     }
 }

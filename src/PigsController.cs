@@ -18,6 +18,8 @@ public class PigsController : MonoBehaviour {
 
 
 		if (_animation != null) {
+			// A stop still pending from StopAnimation would halt this new start.
+			CancelInvoke("StopDelayed");
 			_animation[clipName].speed = animSpeed;
 
 			// normalizedTime runs from 0 to 1 through the clip, so 0.5 starts halfway.

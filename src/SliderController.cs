@@ -203,7 +203,7 @@ public class SliderController : MonoBehaviour
     public SliderItemController getClothestCenterObject(float posX, SliderClothestType sType = SliderClothestType.middleObject)
     {
         SliderItemController closestItem = itemNodes[0];
-        float dx = closestItem.Transform.localPosition.x - posX;
+        float dx = Mathf.Abs(closestItem.Transform.localPosition.x - posX);
         for (int i = 0; i < itemNodes.Count; i++)
         {
             SliderItemController item = itemNodes[i];
@@ -235,8 +235,7 @@ public class SliderController : MonoBehaviour
                 }
             }
 
-            // dx starts as the signed offset of item 0, so when that is negative no item passes
-            // this test and item 0 is returned.
+            // dx starts as the distance of item 0, so a nearer item on the allowed side replaces it.
             if (Mathf.Abs(currDx) < dx)
             {
                 dx = Mathf.Abs(currDx);

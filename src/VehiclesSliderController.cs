@@ -28,12 +28,13 @@ public class VehiclesSliderController : SliderController
         {
             vehiclesSkinsList.Add(GameController.Instance.vandDammeNode.GetVehiclePrefab((vehicleType)i, true).GetComponent<TrackController>());
         }
-        int index = 0;
+        int index = -1;
         itemNodes = new List<SliderItemController>();
         foreach (TrackController vSkin in vehiclesSkinsList)
         {
+            index++;
             GMProductInfo pInfo = null;
-            // Missing, null or locked products are skipped, but index is not advanced for them.
+            // Missing, null or locked products are skipped; index counts every vehicle type.
             if (itemTypesPInfos.ContainsKey(index+1))
             {
                 pInfo = itemTypesPInfos[index+1];
@@ -75,8 +76,7 @@ public class VehiclesSliderController : SliderController
 
             vehicleShopController.Init(idleClips, idleFreezeClip, pInfo);
 
-            // VehicleType and the node name come from index, which only grows for items that are
-            // added.
+            // VehicleType and the node name come from index, the vehicle type of this pass.
             vehicleShopController.VehicleType = (vehicleType)index;
             itemMeshPart.name = System.Enum.GetName(typeof(vehicleType), index);
 
@@ -89,8 +89,6 @@ public class VehiclesSliderController : SliderController
             // SetVehicleModel reads it.
             vehicleShopController.SetVehicleModel();
             vehicleShopController.Idle();
-
-            index++;
 
             //creating canvas
             Canvas objectInfoCanvas = Instantiate(canvasPrefab.gameObject).GetComponent<Canvas>();

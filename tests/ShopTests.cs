@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -73,6 +74,43 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheVehicleShopLeavesOutALockedVehicleAndStillShowsTheOnesAfterIt()
+    {
+        Returning();
+        SaveManager.Instance.VehicleItemsShop.getPInfo(1).locked = true;
+        Play.Do("click GameCanvas/BottomPanel/VehiclesButton", "wait 0.5", "drag VehiclesScene/SliderMove -80", "wait 1");
+        Assert.Contains("ShopCanvas/ItemName: Ships\n", Commands.Screen());
+        Play.NoErrors();
+    }
+
+    // A carousel laid out by the test, to ask it for the item closest to the camera.
+    class LaidOutSlider : SliderController
+    {
+        public SliderItemController Closest(float posX, params float[] itemsX)
+        {
+            itemNodes = new List<SliderItemController>();
+            foreach (float x in itemsX)
+            {
+                SliderItemController item = new GameObject().AddComponent<SliderItemController>();
+                item.RotateGO = new GameObject();
+                item.transform.localPosition = new Vector3(x, 0, 0);
+                itemNodes.Add(item);
+            }
+            return getClothestCenterObject(posX);
+        }
+    }
+
+    [Fact]
+    public void TheCarouselFindsTheClosestItemToACameraRightOfTheFirstAndGraysAModelWithoutColours()
+    {
+        GameObject slider = new GameObject("Slider");
+        slider.SetActive(false);
+        Assert.Equal(5f, slider.AddComponent<LaidOutSlider>().Closest(4f, 0f, 5f).transform.localPosition.x);
+
+        new GameObject("Model").AddComponent<GameObjectShopController>().SetGray();
+    }
+
+    [Fact]
     public void BuyingIsRefusedUnpaidAndUnlocksNothing()
     {
         Returning();
@@ -135,6 +173,32 @@ public class ShopTests
         SaveManager.Instance.HeroItemsShop.LoadData();
         SaveManager.Instance.VehicleItemsShop.LoadData();
         Assert.Equal(owned + 1, Owned());
+    }
+
+    [Fact]
+    public void BuyingALotteryVehicleUnlocksItAndNotTheHeroOfTheSameIndexInAnEarlierSlot()
+    {
+        Returning(() =>
+        {
+            SaveManager.playersDataSave.CoinsCount = 150;
+            foreach (GMProductInfo p in SaveManager.Instance.HeroItemsShop.products)
+                p.enabled = p.localIDIndex != 2;
+            foreach (GMProductInfo p in SaveManager.Instance.VehicleItemsShop.products)
+                p.enabled = p.localIDIndex != 2 && p.localIDIndex != 3;
+            SaveManager.Instance.VehicleItemsShop.SaveData();
+            Billing.Store.SetPaid("vehicledoubledeckers");
+        });
+        Play.Do("click GameCanvas/ProposalPanel/LoteryPlay/Button", "wait 1.2",
+            "click GameCanvas/LuckyTicket(Clone)/StartPanel/PlayButton", "wait 3",
+            "click GameCanvas/LuckyTicket(Clone)/Stage/Slot0", "wait 1");
+        Assert.Contains("NamesPanel/Name0: Pirate\n", Commands.Screen());
+        Assert.Contains("NamesPanel/Name1: English Buses\n", Commands.Screen());
+
+        Play.Do("click GameCanvas/LuckyTicket(Clone)/ButtonsPanel/Action1", "wait 1");
+
+        Assert.True(SaveManager.Instance.VehicleItemsShop.getPInfo(1).enabled);
+        Assert.Contains("ButtonsPanel/Action1/PlayState/Text: Play\n", Commands.Screen());
+        Play.NoErrors();
     }
 
     [Fact]
