@@ -74,6 +74,8 @@ public class AdMob : MonoBehaviour
                 {
                     rewardedAdsDelegate.showAdsFailed();
                 }
+
+                Invoke("LoadRewardedVideoAds", 2.0f);
             };
 
             rewardedVideoAd.OnAdRewarded += delegate (object reward, Reward e) {
@@ -264,7 +266,7 @@ public class AdMob : MonoBehaviour
         rewardedAdsDelegate = _delegate;
         GameController.OrientationSave();
 
-        // When the ad is not ready, this only starts a load, and the delegate is not told.
+        // When the ad is not ready, a load starts and failure is reported at once.
         if (rewardedVideoAd != null && rewardedVideoAd.IsLoaded())
         {
             rewardedVideoAd.Show();
@@ -272,6 +274,10 @@ public class AdMob : MonoBehaviour
         else
         {
             LoadRewardedVideoAds();
+            if (_delegate != null)
+            {
+                _delegate.showAdsFailed();
+            }
         }
     }
 

@@ -156,7 +156,7 @@ public class FacebookInGame : MonoBehaviour
     {
         Debug.Log("LoginCallback - IsLoggedIn = " + FB.IsLoggedIn);
 
-        if (result.Error != null)
+        if (!String.IsNullOrEmpty(result.Error))
         {
             Debug.Log("Error Response:\n" + result.Error);
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 [ExecuteInEditMode]
 public class FuseData : MonoBehaviour
@@ -143,11 +144,9 @@ public class FuseData : MonoBehaviour
             else if (pair.Key.Contains("gift_reward_"))
             {
                 int index;
-                // Only the last character of the key is taken as the index, so it must be a single
-                // digit. For example, "gift_reward_12" writes slot 2. The index must be below
-                // GiftRewards.Count, or the indexer throws, the loop stops, and the refresh and
-                // save below never run.
-                if (int.TryParse(pair.Key.Substring(pair.Key.Length - 1, 1), out index))
+                // The digits after the last underscore are the index, so "gift_reward_12" writes
+                // slot 12. An index outside GiftRewards is skipped like an unreadable value.
+                if (int.TryParse(pair.Key.Substring(pair.Key.LastIndexOf('_') + 1), out index) && index >= 0 && index < SaveManager.fuseDataSave.GiftRewards.Count)
                 {
                     if (int.TryParse(pair.Value, out val))
                     {
@@ -158,9 +157,8 @@ public class FuseData : MonoBehaviour
             else if (pair.Key.Contains("gift_interval_"))
             {
                 int index;
-                // Same single-digit rule as for gift_reward_. The index must be below
-                // GiftIntervals.Count.
-                if (int.TryParse(pair.Key.Substring(pair.Key.Length - 1, 1), out index))
+                // Same index rule as for gift_reward_, inside GiftIntervals.
+                if (int.TryParse(pair.Key.Substring(pair.Key.LastIndexOf('_') + 1), out index) && index >= 0 && index < SaveManager.fuseDataSave.GiftIntervals.Count)
                 {
                     if (int.TryParse(pair.Value, out val))
                     {
@@ -184,9 +182,8 @@ public class FuseData : MonoBehaviour
             }
             else if (pair.Key == "normal_mode_koef")
             {
-                // double.TryParse uses the device's current culture, so whether "1.5" parses
-                // depends on its decimal separator.
-                if (double.TryParse(pair.Value, out dblVal))
+                // The server sends a dotted value, read the same whatever the device's culture.
+                if (double.TryParse(pair.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
                 {
                     SaveManager.fuseDataSave.CoinsGenNormalKoef = (float)dblVal;
                 }

@@ -63,8 +63,7 @@ public class RecordingController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Handlers are added on each Start and never removed in this class, so every started instance
-	/// stays subscribed.
+	/// Handlers are added on each Start and removed in OnDestroy.
 	/// </summary>
 	private void EnableEvents()
 	{
@@ -75,6 +74,15 @@ public class RecordingController : MonoBehaviour {
 		Everyplay.UploadDidStart += OnUploadDidStart;
 		Everyplay.UploadDidProgress += OnUploadDidProgress;
 		Everyplay.UploadDidComplete += OnUploadDidComplete;
+	}
+
+	void OnDestroy(){
+		Everyplay.ReadyForRecording -= OnReadyForRecording;
+		Everyplay.RecordingStarted -= OnRecordingStarted;
+		Everyplay.RecordingStopped -= OnRecordingStopped;
+		Everyplay.UploadDidStart -= OnUploadDidStart;
+		Everyplay.UploadDidProgress -= OnUploadDidProgress;
+		Everyplay.UploadDidComplete -= OnUploadDidComplete;
 	}
 
 	private void OnReadyForRecording(bool enabled)
@@ -250,10 +258,10 @@ public class RecordingController : MonoBehaviour {
 			}
 			
 			
-			// The photo setup runs once, on the first frame past sleep + offset. Example: sleep 1,
-			// offset 2 fires on frame 4; the flag is cleared there, so the empty branch is never
-			// reached.
-			if (CurrentScreenShotUpdate > (ScreenPhotoUpdatesSleep + 1 + ScreenShotsDistortion)){
+			// The photo setup runs once, on the first frame past sleep + offset, and on the first
+			// frame when that sum is below zero. Example: sleep 1, offset 2 fires on frame 4; the
+			// flag is cleared there, so the empty branch is never reached.
+			if (CurrentScreenShotUpdate > Mathf.Max(ScreenPhotoUpdatesSleep + ScreenShotsDistortion, 0) + 1){
 			}else if(CurrentScreenShotUpdate > (ScreenPhotoUpdatesSleep + ScreenShotsDistortion)){
 				DeathScreenShotCamera.enabled = true;
 				UICanvas.gameObject.SetActive(true);

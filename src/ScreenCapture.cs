@@ -45,7 +45,15 @@ public class ScreenCapture : MonoBehaviour, ITextureIterator
 	{
 		UnAssignCameraTexture();
 		
-		
+		// The textures of an earlier Init are released before the ring is made again.
+		if (screenShots != null)
+		{
+			for (int i = 0; i < screenShots.Length; i++)
+			{
+				Destroy(screenShots[i]);
+			}
+		}
+
 		// The ring size is fixed here, so a new ScreenShotsBufferCount takes effect only after
 		// Init runs again.
 		screenShots = new Texture2D[ScreenShotsBufferCount];
@@ -91,12 +99,13 @@ public class ScreenCapture : MonoBehaviour, ITextureIterator
 
 		// The countdown falls by 60/targetFrameRate + 0.001 per frame. With EveryScreenRender 4 at
 		// 60 fps it falls by 1.001 and captures every 4th frame. At 30 fps it falls by 2.001 and
-		// captures every 2nd frame, so both capture 15 frames per second.
+		// captures every 2nd frame, so both capture 15 frames per second. The engine's default
+		// of -1 (no target set) counts as 60 fps.
 		CurrentScreenRender = 0;
 		isFullFilled = false;
 
 		//От FPS перезапись кадров будет происходить не в туже секунду в разных устройствах. EveryScreenRender - будет более точным
-		screenDecKoef = 60f / (float)Application.targetFrameRate;
+		screenDecKoef = Application.targetFrameRate > 0 ? 60f / (float)Application.targetFrameRate : 1f;
 	}
 
 	public void StopRecording()

@@ -26,10 +26,18 @@ public class ServerTime : MonoBehaviour {
 		IPAddress[] addr = System.Net.Dns.GetHostEntry("pool.ntp.org").AddressList;
 		IPEndPoint iep = new IPEndPoint(addr[0],123);
 		Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-		s.Connect(iep);
-		s.Send(Req);
-		s.Receive(Req);
-		s.Close();
+		// A lost packet or a silent server ends the wait after 3 s with a SocketException.
+		s.ReceiveTimeout = 3000;
+		try
+		{
+			s.Connect(iep);
+			s.Send(Req);
+			s.Receive(Req);
+		}
+		finally
+		{
+			s.Close();
+		}
 
 		// Bytes 40 to 47 are the transmit timestamp: 32-bit seconds since 1900, then a 32-bit
 		// fraction. (fraction * 1000) >> 32 turns the fraction into milliseconds, so 0x80000000
@@ -58,11 +66,12 @@ public class ServerTime : MonoBehaviour {
 		for (int i = 0; i < servers.Length; i++)
 		{
 			Debug.Log("Get time");
+			TcpClient client = null;
 			try
 			{
 				// This uses the daytime protocol on TCP port 13. Servers are tried in order, and
 				// the loop stops at the first reply that parses.
-				TcpClient client = new TcpClient(servers[i],13);
+				client = new TcpClient(servers[i],13);
 				client.ReceiveTimeout = 200;// добаление таймаута
 				client.SendTimeout = 200;// добаление таймаута
 				Debug.Log("RT - " +client.ReceiveTimeout + "  ST - " + client.SendTimeout);
@@ -71,7 +80,7 @@ public class ServerTime : MonoBehaviour {
 				reader.Close();
 
 				// Expected layout: MJD at 1-5, yy-mm-dd at 7, hh:mm:ss at 16 and "UTC(NIST)" at
-				// 38. An MJD above 51544 (2000-01-01) puts the two-digit year in the 2000s.
+				// 38. An MJD from 51544 (2000-01-01) on puts the two-digit year in the 2000s.
 				if (nist.Length > 47 && nist.Substring(38, 9).Equals("UTC(NIST)"))
 				{
 					int jd = int.Parse(nist.Substring(1,5));
@@ -82,13 +91,13 @@ public class ServerTime : MonoBehaviour {
 					int mm = int.Parse(nist.Substring(19,2));
 					int ss = int.Parse(nist.Substring(22,2));
 					
-					if(jd > 51544)
+					if(jd >= 51544)
 					{
 						yr += 2000;
 					}
 					else
 					{
-						yr += 1999;
+						yr += 1900;
 					}
 
 					dt = new DateTime(yr, mo, dy, hh, mm, ss);
@@ -101,6 +110,13 @@ public class ServerTime : MonoBehaviour {
 			{
 				// Any connect, timeout or parse failure falls through to the next server.
 				Debug.Log("EX - " + ex);
+			}
+			finally
+			{
+				if (client != null)
+				{
+					client.Close();
+				}
 			}
 		}
 

@@ -64,17 +64,18 @@ public class SaveTests
         fuse.LoadData(true);
         FuseDataSave saved = SaveManager.fuseDataSave;
         Assert.Equal(250, saved.LotteryTicketPrice);
-        Assert.Equal(new List<int> { 20, 40, 77, 100 }, saved.GiftRewards);
+        Assert.Equal(new List<int> { 20, 40, 60, 100 }, saved.GiftRewards);
         Assert.Equal(new List<int> { 5, 9, 60, 120 }, saved.GiftIntervals);
         Assert.Equal(1, saved.AdsGamesToShowFirst);
-        Assert.Equal(77, WorkSceneDev.canvas.giftController.GiftShowCoins[2]);
+        Assert.Equal(9, WorkSceneDev.canvas.giftController.GiftShowMinutes[1]);
 
         saved.LotteryTicketPrice = 1;
         fuse.SetFuseValues(null);
         Assert.Contains("Fuse config dictionary is null!", Engine.Errors);
-        Assert.Throws<ArgumentOutOfRangeException>(() => fuse.SetFuseValues(new Dictionary<string, string> { { "gift_reward_7", "1" } }));
         fuse.LoadData(true);
         Assert.Equal(250, SaveManager.fuseDataSave.LotteryTicketPrice);
+        fuse.SetFuseValues(new Dictionary<string, string> { { "gift_reward_7", "1" }, { "lottery_cost", "300" } });
+        Assert.Equal(300, CoreSaver.LoadBinaryData<FuseDataSave>("FuseData.dat").LotteryTicketPrice);
     }
 
     [Fact]

@@ -80,7 +80,8 @@ public class ServiceTests
         Assert.Equal(after - 5 * 60, SaveManager.playersDataSave.lastRewardVideoTimestamp);
         AdManager.Instance.ShowRewardedVideo(() => succeeded++, () => failed++);
         AdManager.Instance.ShowRewardedVideo(() => succeeded++, () => failed++);
-        Assert.Equal(new[] { 1, 0 }, new[] { succeeded, failed });
+        // The two requests that found no video loaded were told they failed.
+        Assert.Equal(new[] { 1, 2 }, new[] { succeeded, failed });
         Assert.InRange(SaveManager.playersDataSave.lastRewardVideoTimestamp, after, GameTimer.getTimeStamp());
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;
@@ -173,6 +174,45 @@ public class DeathStillTests
         {
             SystemInfo.systemMemorySize = 3072;
         }
+    }
+}
+
+public class DeathCaptureTests
+{
+    [Fact]
+    public void DeathPhotoIsTakenAtOnceWhenTheRandomOffsetGoesBelowTheWait()
+    {
+        Play.Returning();
+        RecordingController recording = GameController.Instance.Recording;
+        recording.StartMakeDeathPhotoScreenShot();
+        typeof(RecordingController).GetField("ScreenShotsDistortion", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(recording, -2);
+        Play.Do("wait 0.1");
+        Assert.NotNull(recording.GetScreenShot());
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void FramesAreCapturedAtTheEnginesDefaultFrameRate()
+    {
+        Play.Returning();
+        Application.targetFrameRate = -1;
+        WorkSceneDev.game.screenCapture.StartRecording(0);
+        Play.Do("wait 2");
+        Assert.Equal(15, WorkSceneDev.game.screenCapture.TexturesCount());
+    }
+}
+
+public class FacebookInGameTests
+{
+    [Fact]
+    public void ShareGoesOnAfterALoginAnsweredWithAnEmptyError()
+    {
+        Play.Boot("WorkSceneDev");
+        FacebookInGame facebook = FacebookInGame.Instance;
+        facebook.ShareDialog();
+        MethodInfo loginCallback = typeof(FacebookInGame).GetMethod("LoginCallback", BindingFlags.NonPublic | BindingFlags.Instance);
+        string log = Play.Output(() => loginCallback.Invoke(facebook, new object[] { new FBResult("{\"is_logged_in\":true}", "") }));
+        Assert.Contains("[Facebook] Feed ", log);
     }
 }
 
