@@ -529,13 +529,13 @@ public class CGLuckyTicket : MonoBehaviour
 	GameObject GetHeroModel(int index)
 	{
 		GameObject loadedPrefab = GameController.Instance.vandDammeNode.GetCharacterPrefab((heroType)index);
-		return Instantiate(loadedPrefab) as GameObject;
+		return Instantiate(loadedPrefab);
 	}
 
 	GameObject GetVehicleModel(int index, bool isLeft)
 	{
 		GameObject loadedPrefab = GameController.Instance.vandDammeNode.GetVehiclePrefab((vehicleType)index, isLeft);
-        GameObject loadedObject = Instantiate(loadedPrefab) as GameObject;
+        GameObject loadedObject = Instantiate(loadedPrefab);
         loadedPrefab.transform.localPosition = loadedObject.transform.localPosition;
         return loadedObject;
 	}

@@ -76,7 +76,7 @@ public class GeneratorPool : MonoBehaviour
             }
             for (int n = 0; n < poolBufferAmount; n++)
             {
-                GameObject newObj = Instantiate(go) as GameObject;
+                GameObject newObj = Instantiate(go);
                 newObj.name = go.name;
                 PoolObject<T>(newObj);
                 // With preloading off, only one copy per prefab is made up front.
@@ -91,7 +91,7 @@ public class GeneratorPool : MonoBehaviour
 
     T getPoolComponent<T>(GameObject obj) where T : Component, IPool
     {
-        T poolComponent = (T)obj.GetComponent<T>();
+        T poolComponent = obj.GetComponent<T>();
         if(poolComponent == null)
         {
             Debug.Log("Wrong pool component");
@@ -182,7 +182,7 @@ public class GeneratorPool : MonoBehaviour
 
     T instantiateNewObject<T>(GameObject objectPrefab) where T : Component, IPool
     {
-        GameObject newObj = Instantiate(objectPrefab) as GameObject;
+        GameObject newObj = Instantiate(objectPrefab);
         newObj.name = objectPrefab.name;
 
         newObj.transform.SetParent(usingObjects.transform);

@@ -34,7 +34,7 @@ public class HeroShopController : GameObjectShopController
     public void SetHeroModel()
     {
         GameObject vanDamm = GameController.Instance.vandDammeNode.GetCharacterPrefab(HeroType);
-        vanDameModel = ((GameObject)Instantiate(vanDamm)).GetComponent<PureVanDammeController>();
+        vanDameModel = Instantiate(vanDamm).GetComponent<PureVanDammeController>();
 
         vanDameModel.transform.SetParent(transform);
         vanDameModel.transform.localPosition = vanDamm.transform.localPosition;
@@ -64,7 +64,7 @@ public class HeroShopController : GameObjectShopController
             pigsDecorControllers = new List<PigsController[]>();
             foreach (CharacterDecor cDec in vanDameModel.decorElements)
             {
-                CharacterDecor newdec = ((GameObject)Instantiate(cDec.gameObject)).GetComponent<CharacterDecor>();
+                CharacterDecor newdec = Instantiate(cDec.gameObject).GetComponent<CharacterDecor>();
                 newdec.AttachToHero(gameObject.transform);
                 pigsDecorControllers.Add(newdec.GetComponentsInChildren<PigsController>());
             }

@@ -79,8 +79,8 @@ public class VanDammShopController : MonoBehaviour
 		GameObject rightTrack = vanDammeNodeController.GetVehiclePrefab(VehicleType, false);
 
 		// Copies keep the prefab's local offset and name after being reparented under this stand.
-		leftVehicle = ((GameObject)Instantiate(leftTrack)).GetComponent<TrackController>();
-		rightVehicle = ((GameObject)Instantiate(rightTrack)).GetComponent<TrackController>();
+		leftVehicle = Instantiate(leftTrack).GetComponent<TrackController>();
+		rightVehicle = Instantiate(rightTrack).GetComponent<TrackController>();
 
 		leftVehicle.transform.SetParent(transform);
 		rightVehicle.transform.SetParent(transform);
@@ -95,7 +95,7 @@ public class VanDammShopController : MonoBehaviour
 	public void SetHeroModel()
 	{
 		GameObject vanDamm = GameController.Instance.vandDammeNode.GetCharacterPrefab(HeroType);
-		vanDameModel = ((GameObject)Instantiate(vanDamm)).GetComponent<PureVanDammeController>();
+		vanDameModel = Instantiate(vanDamm).GetComponent<PureVanDammeController>();
 
 		vanDameModel.transform.SetParent(transform);
 		vanDameModel.transform.localPosition = vanDamm.transform.localPosition;

@@ -55,7 +55,7 @@ public class VanDammeController : MonoBehaviour {
 
 	public void SetHeroModel() {
 		GameObject heroPrefab = vanDammeNodeController.GetCharacterPrefab(SaveManager.playersDataSave.currentHero);
-		hero = ((GameObject)Instantiate(heroPrefab)).GetComponent<PureVanDammeController>();
+		hero = Instantiate(heroPrefab).GetComponent<PureVanDammeController>();
 		AttachModel(hero.transform, heroPrefab);
 	}
 
@@ -66,7 +66,7 @@ public class VanDammeController : MonoBehaviour {
 	}
 
 	private TrackController CreateTrack(GameObject trackPrefab) {
-		TrackController track = ((GameObject)Instantiate(trackPrefab)).GetComponent<TrackController>();
+		TrackController track = Instantiate(trackPrefab).GetComponent<TrackController>();
 		AttachModel(track.transform, trackPrefab);
 		return track;
 	}
@@ -101,7 +101,7 @@ public class VanDammeController : MonoBehaviour {
 		if (hero.decorElements == null)
 			return;
 		foreach (CharacterDecor decor in hero.decorElements) {
-			CharacterDecor newDecor = ((GameObject)Instantiate(decor.gameObject)).GetComponent<CharacterDecor>();
+			CharacterDecor newDecor = Instantiate(decor.gameObject).GetComponent<CharacterDecor>();
 			newDecor.AttachToVehicle(decor.decorType == DecorType.leftTrack ? leftTrack.transform : rightTrack.transform);
 			decors.Add(newDecor);
 		}
