@@ -32,7 +32,7 @@ public class CoinsPool : GeneratorPool
 
     public void PoolObject(GameObject poolGO)
     {
-        CoinController pool = base.PoolObject<CoinController>(poolGO);
+        base.PoolObject<CoinController>(poolGO);
     }
 
     public void FreeAllCoins()

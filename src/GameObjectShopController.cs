@@ -71,7 +71,6 @@ public class GameObjectShopController : MonoBehaviour
         if (vertexColorSetters != null)
             for (int i = 0; i < vertexColorSetters.Length; i++)
             {
-            	Color defClr = vertexColorSetters[i].DeffaultColor;
 				vertexColorSetters[i].DeffaultColor = Color.black;
 	            vertexColorSetters[i].SetColor();
             }

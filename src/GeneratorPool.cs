@@ -138,8 +138,7 @@ public class GeneratorPool : MonoBehaviour
                 if (pooledObjects[n].Count > 0)
                 {
                     IPool pooledObj = getPooledObject(n);
-                    T poolComp = getPoolComponent<T>(pooledObj.GO);
-                    return poolComp;
+                    return getPoolComponent<T>(pooledObj.GO);
                 }
                 else
                 {
@@ -152,22 +151,19 @@ public class GeneratorPool : MonoBehaviour
                             if (getGroup(i) == objGroup && pooledObjects[i].Count > 0)
                             {
                                 IPool pooledObj = getPooledObject(i);
-                                T poolComp = getPoolComponent<T>(pooledObj.GO);
-                                return poolComp;
+                                return getPoolComponent<T>(pooledObj.GO);
                             }
                         }
                         if (!onlyPooled)
                         {
-                            T newPoolComp = instantiateNewObject<T>(objectPrefabs[n]);
-                            return newPoolComp;
+                            return instantiateNewObject<T>(objectPrefabs[n]);
                         }
                     }
                     else
                     {
                         if (!onlyPooled)
                         {
-                            T newPoolComp = instantiateNewObject<T>(objectPrefabs[n]); 
-                            return newPoolComp; ;
+                            return instantiateNewObject<T>(objectPrefabs[n]);
                         }
                     }
                 }
@@ -176,8 +172,7 @@ public class GeneratorPool : MonoBehaviour
         }
         // Reached when no prefab has the prototype's name, or when no free copy or substitute was
         // found; a new instance is created then.
-        T newPoolC = instantiateNewObject<T>(goPrototype);
-        return newPoolC;
+        return instantiateNewObject<T>(goPrototype);
     }
 
     T instantiateNewObject<T>(GameObject objectPrefab) where T : Component, IPool

@@ -41,8 +41,7 @@ public class ObstaclesGenerator : MonoBehaviour
         {
             return null;
         }
-        RoadObstacle obstacle = obstacleGO.GetComponent<RoadObstacle>();
-        return obstacle;
+        return obstacleGO.GetComponent<RoadObstacle>();
     }
 
     public void SetObstacles(ObstaclesGenerator oGenerator)

@@ -601,7 +601,6 @@ public class RoadObstacle : MonoBehaviour,IPool
                 break;
 
             }
-            CoinMarkInfo retVal = coinsList[r];
-            return retVal;
+            return coinsList[r];
         }
 }

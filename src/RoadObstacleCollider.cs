@@ -54,8 +54,7 @@ public class RoadObstacleCollider : MonoBehaviour
        {
 	       if (Enum.IsDefined(typeof(obstacleType), theType))
 	       {
-		       var crashSoundSource = (obstacleType)Enum.Parse(typeof(obstacleType), theType);
-		       return crashSoundSource;
+		       return (obstacleType)Enum.Parse(typeof(obstacleType), theType);
 	       }
 	       else
 	       {

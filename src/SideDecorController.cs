@@ -230,9 +230,7 @@ public class SideDecorController : MonoBehaviour, IRendererDelegate, IPool
     {
         // This spawns with probability percentageAppear. A value of 0 never spawns, and 1 or more
         // always does.
-        float num = UnityEngine.Random.Range(0.0f, 1.0f);
-
-        if (num < percentageAppear)
+        if (UnityEngine.Random.Range(0.0f, 1.0f) < percentageAppear)
         {
             return true;
         }

@@ -76,7 +76,6 @@ public class TrackController : MonoBehaviour {
 		obstacleType type = RoadObstacleCollider.getObstacleType (other.gameObject.tag);
 
 		Collider trackCollider = GetComponent<Collider> ();
-		Collider obstacleCollider = other;
 		RoadObstacleCollider obstacle = other.GetComponent<RoadObstacleCollider> ();
 
 		if (type == obstacleType.coinObstacle) {	

@@ -218,9 +218,7 @@ private float getNormValues(float minOutValue, float maxOutValue, float minInVal
     // offset from minInValue.
     if (temp1>0)
         propotionKoef = temp2 / (temp1);
-    float result = minOutValue + ((curValue - minInValue)) * propotionKoef;
-
-    return result;
+    return minOutValue + ((curValue - minInValue)) * propotionKoef;
 }
 
 /// <summary>
