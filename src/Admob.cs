@@ -78,7 +78,7 @@ public class AdMob : MonoBehaviour
                 Invoke("LoadRewardedVideoAds", 2.0f);
             };
 
-            rewardedVideoAd.OnAdRewarded += delegate (object reward, Reward e) {
+            rewardedVideoAd.OnAdRewarded += delegate (object sender, Reward e) {
                 rewardedSucceed = true;
                 if (rewardedAdsDelegate != null)
                 {
@@ -98,11 +98,11 @@ public class AdMob : MonoBehaviour
                 }
             }
 
-            rewardedVideoAd.OnAdLoaded += delegate (object reward, EventArgs args) {
+            rewardedVideoAd.OnAdLoaded += delegate (object sender, EventArgs args) {
                 Debug.Log("[Admob] Rewarded ads loaded");
             };
 
-            rewardedVideoAd.OnAdFailedToLoad += delegate (object args, AdFailedToLoadEventArgs e) {
+            rewardedVideoAd.OnAdFailedToLoad += delegate (object sender, AdFailedToLoadEventArgs e) {
                 Debug.Log("[Admob] Rewarded ads failed load - " + e.Message);
             };
         }

@@ -471,22 +471,22 @@ public class CGLuckyTicket : MonoBehaviour
 
         if (isHero)
         {
-            var maleHero = GetHeroModel(randIndex);
-            objectToAdd.Add(maleHero);
-            maleHero.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
+            var heroModel = GetHeroModel(randIndex);
+            objectToAdd.Add(heroModel);
+            heroModel.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
         }
         else
         {
             // A vehicle is shown as two instances, one for each side, both under the same node.
-            var maleCar = GetVehicleModel(randIndex, true);
-            var femaleCar = GetVehicleModel(randIndex, false);
+            var leftCar = GetVehicleModel(randIndex, true);
+            var rightCar = GetVehicleModel(randIndex, false);
 
 
-            maleCar.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
-            femaleCar.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
+            leftCar.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
+            rightCar.gameObject.transform.SetParent(vanDammNodesList[N].gameObject.transform);
 
-            objectToAdd.Add(maleCar);
-            objectToAdd.Add(femaleCar);
+            objectToAdd.Add(leftCar);
+            objectToAdd.Add(rightCar);
         }
 
         // Model normalization

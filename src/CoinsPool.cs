@@ -25,9 +25,9 @@ public class CoinsPool : GeneratorPool
     /// </summary>
     public CoinController GetObjectFromPool(GameObject prototypeGameObject)
     {
-        CoinController obj = GetObjectForType<CoinController>(prototypeGameObject);
-        obj.pickedUp = false;
-        return obj;
+        CoinController coin = GetObjectForType<CoinController>(prototypeGameObject);
+        coin.pickedUp = false;
+        return coin;
     }
 
     public void PoolObject(GameObject poolGO)

@@ -112,20 +112,20 @@ public class HeroesSliderController : SliderController
             newRotGO.transform.localPosition = new Vector3(0, 0, 0);
             newRotGO.transform.localEulerAngles = new Vector3(0, 45, 0);
 
-            GameObject newVehicleGO = new GameObject();
-            HeroShopController vanDammShopP = newVehicleGO.AddComponent<HeroShopController>();
-            newVehicleGO.transform.SetParent(newRotGO.transform);
-            newVehicleGO.transform.localPosition = new Vector3(-0.025f, -3f, 0.85f);
-            newVehicleGO.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-            newVehicleGO.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-            newVehicleGO.AddComponent(typeof(Animation));
+            GameObject newHeroGO = new GameObject();
+            HeroShopController vanDammShopP = newHeroGO.AddComponent<HeroShopController>();
+            newHeroGO.transform.SetParent(newRotGO.transform);
+            newHeroGO.transform.localPosition = new Vector3(-0.025f, -3f, 0.85f);
+            newHeroGO.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+            newHeroGO.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+            newHeroGO.AddComponent(typeof(Animation));
             // Init must run before SetHeroModel and Idle, since those use the cached Animation and
             // clips.
             vanDammShopP.Init(idleClips, idleFreezeClip, shopItem);
             vanDammShopP.HeroType = (heroType)(skinN - 1);
-			newVehicleGO.name=Enum.GetName(typeof(heroType),skinN-1);
-			newGO.name=newVehicleGO.name+"Node";
-			newRotGO.name=newVehicleGO.name+"RotateNode";
+			newHeroGO.name=Enum.GetName(typeof(heroType),skinN-1);
+			newGO.name=newHeroGO.name+"Node";
+			newRotGO.name=newHeroGO.name+"RotateNode";
             vanDammShopP.vanDammeNodeController = GameController.Instance.vandDammeNode;
             vanDammShopP.SetHeroModel();
 

@@ -142,16 +142,16 @@ public class ObstaclesGenerator : MonoBehaviour
     RoadObstacle getObstacle(float weightValue)
     {
         // Defaults to the last candidate, which covers a roll that matches no cumulative entry.
-        int obstaclesCount = ObstaclesPrefab.Count - 1;
+        int selectedIndex = ObstaclesPrefab.Count - 1;
         for (int i = 0; i < ObstaclesPrefab.Count; i++)
         {
             if (weightValue <= obstaclesGenWeights[i])
             {
-                obstaclesCount = i;
+                selectedIndex = i;
                 break;
             }
         }
-        return ObstaclesPrefab[obstaclesCount];
+        return ObstaclesPrefab[selectedIndex];
     }
 
     RoadObstacle getRandObstacle()

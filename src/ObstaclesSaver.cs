@@ -121,15 +121,15 @@ public class ObstaclesSaver : MonoBehaviour
 
 
         int count = ObstacleInfos.Count;
-        string[] names2 = new string[count];
+        string[] obstacleIDs = new string[count];
         int j = 0;
         foreach (var kvp in ObstacleInfos)
         {
-            names2[j] = kvp.Key;
+            obstacleIDs[j] = kvp.Key;
             j++;
         }
 
-        return names2;
+        return obstacleIDs;
     }
 
     #region Private methods

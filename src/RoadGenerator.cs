@@ -353,8 +353,8 @@ public class RoadGenerator : MonoBehaviour
                 sequencGenIndex++;
         }
 
-        obstacleExit prevOb;
-        prevOb = obstacle.getHeadMark().obstacle_exit;
+        obstacleExit headExit;
+        headExit = obstacle.getHeadMark().obstacle_exit;
 
         // Gap example: previous tail at z 100, exit changes, differentMinDistance_death 5,
         // obstacle length 4, random 1.5. The new tail goes to 110.5 before the pivot correction is
@@ -366,7 +366,7 @@ public class RoadGenerator : MonoBehaviour
 
         float newtailposZ;
 
-        if (prevOb != prevObstacleExit)
+        if (headExit != prevObstacleExit)
         {
             newtailposZ = prevObstacleTailPosZ + roadController.obstaclesController.differentMinDistance_death + 
                 obDist + distRand;
@@ -414,13 +414,13 @@ public class RoadGenerator : MonoBehaviour
         if (coinsGlobalCount < 0)
             return;
 
-        int num = UnityEngine.Random.Range(1, 3);
+        int coinsCount = UnityEngine.Random.Range(1, 3);
         if(SaveManager.playersDataSave.isGoldMode)
         {
-            num = UnityEngine.Random.Range(3, 5);
+            coinsCount = UnityEngine.Random.Range(3, 5);
         }
 
-        int gen = getCoins(obstacle, num, SaveManager.playersDataSave.isGoldMode);
+        int gen = getCoins(obstacle, coinsCount, SaveManager.playersDataSave.isGoldMode);
 
         if (SaveManager.playersDataSave.isGoldMode)
         {

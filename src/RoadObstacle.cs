@@ -456,11 +456,11 @@ public class RoadObstacle : MonoBehaviour,IPool
 	/// </summary>
 	public static RoadObstacle getFromPool(GameObject objPrototype)
 	{
-		var retGo= RoadObstaclesPool.instance.GetObjectFromPool(objPrototype);
-		retGo.setPassed(false);
-		retGo.setCrashed(false);
+		var obstacle= RoadObstaclesPool.instance.GetObjectFromPool(objPrototype);
+		obstacle.setPassed(false);
+		obstacle.setCrashed(false);
 		
-		return retGo;
+		return obstacle;
        }
        
        public obstacleGenType obstacleType()
@@ -547,32 +547,32 @@ public class RoadObstacle : MonoBehaviour,IPool
         /// </summary>
         public int getCoinsCount()
         {
-            bool isEzMoDe = SaveManager.playersDataSave.gamesPlayed < roadGenerator.easeModeGamesPlay;
-            int tt = 0;
+            bool isEasyMode = SaveManager.playersDataSave.gamesPlayed < roadGenerator.easeModeGamesPlay;
+            int coinsCount = 0;
             foreach (var c in coinsInfo)
             {
-                if (c.CoinGenType == coinGenType.easy && isEzMoDe)
+                if (c.CoinGenType == coinGenType.easy && isEasyMode)
                 {
-                    tt++;
+                    coinsCount++;
                 }
-                else if (c.CoinGenType == coinGenType.full && !isEzMoDe)
+                else if (c.CoinGenType == coinGenType.full && !isEasyMode)
                 {
-                    tt++;
+                    coinsCount++;
                 }
 
             }
-            return tt;    
+            return coinsCount;    
         }
         
         
         public List<CoinMarkInfo> getCoinPoses()
         {
-         bool isEzMoDe = SaveManager.playersDataSave.gamesPlayed < roadGenerator.easeModeGamesPlay;
+         bool isEasyMode = SaveManager.playersDataSave.gamesPlayed < roadGenerator.easeModeGamesPlay;
          List<CoinMarkInfo> ret = new List<CoinMarkInfo>();
          foreach (var c in coinsInfo)
          {
           // Unlike getCoinsCount, outside easy mode every coin is returned, easy ones included.
-          if (c.CoinGenType == coinGenType.easy || !isEzMoDe)
+          if (c.CoinGenType == coinGenType.easy || !isEasyMode)
            {
             ret.Add(c);
            }

@@ -41,12 +41,12 @@ public class RoadObstaclesPool : GeneratorPool
     {
         foreach (var p in objectPrefabs)
         {
-            var renderer = p.GetComponentsInChildren<MeshRenderer>(true);
+            var renderers = p.GetComponentsInChildren<MeshRenderer>(true);
 
-            for (int i = 0; i < renderer.Length; i++)
+            for (int i = 0; i < renderers.Length; i++)
             {
-                renderer[i].receiveShadows = false;
-                renderer[i].shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+                renderers[i].receiveShadows = false;
+                renderers[i].shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
             }
         }
     }

@@ -59,13 +59,13 @@ public class SliderController : MonoBehaviour
 	/// Orders items by slotNumber, so the layout order comes from shop data rather than creation
 	/// order.
 	/// </summary>
-	static System.Comparison<SliderItemController> ary = new System.Comparison<SliderItemController> ((SliderItemController p1, SliderItemController p2) => {
+	static System.Comparison<SliderItemController> slotNumberComparison = new System.Comparison<SliderItemController> ((SliderItemController p1, SliderItemController p2) => {
 		return p1.itemInfo.slotNumber.CompareTo (p2.itemInfo.slotNumber);
 	});
 	
 	protected void SortItemNodes()
 	{
-		itemNodes.Sort (ary);
+		itemNodes.Sort (slotNumberComparison);
 	}
 
     protected void SetItemsLayer()

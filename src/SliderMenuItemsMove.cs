@@ -102,8 +102,8 @@ public class SliderMenuItemsMove : MonoBehaviour
             // centre element instead.
             if (currentInertion < 0.5f)
             {
-                float cul = sliderController.GetDXCenterElement();
-                UpdateSliderpos(cul / 10f);
+                float dxToCenter = sliderController.GetDXCenterElement();
+                UpdateSliderpos(dxToCenter / 10f);
             }
             else
             {
@@ -117,8 +117,8 @@ public class SliderMenuItemsMove : MonoBehaviour
         }
         else
         {
-            float cul = sliderController.GetDXCenterElement(true);
-            UpdateSliderpos(cul/10f, true);
+            float dxToCenter = sliderController.GetDXCenterElement(true);
+            UpdateSliderpos(dxToCenter/10f, true);
         }
     }
 

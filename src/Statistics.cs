@@ -174,12 +174,12 @@ public class Statistics : MonoBehaviour
 			bodyDict.Add(parameterName, parameterValue);
 			request.Body = bodyDict;
 
-			WriteTitleEventRequest req2 = new PlayFab.ClientModels.WriteTitleEventRequest
+			WriteTitleEventRequest titleEventRequest = new PlayFab.ClientModels.WriteTitleEventRequest
 				{	EventName = eventName,
 					Body = bodyDict
 				};
 			
-			PlayFabClientAPI.WriteTitleEvent(req2, LogEventCallBack, null, null);
+			PlayFabClientAPI.WriteTitleEvent(titleEventRequest, LogEventCallBack, null, null);
 		}
 		
 		sendInProgress = false;

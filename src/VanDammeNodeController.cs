@@ -211,13 +211,13 @@ private float getNormValues(float minOutValue, float maxOutValue, float minInVal
     // Linear map of curValue from [minInValue, maxInValue] onto [minOutValue, maxOutValue], not
     // clamped, so a speed below the start speed gives less than minOutValue. Example: out 1..1.3,
     // in 4..10, current 7 gives 1 + 3 * 0.05 = 1.15.
-    float temp1 = (maxInValue - minInValue);
-    float temp2 = maxOutValue - minOutValue;
+    float inRange = (maxInValue - minInValue);
+    float outRange = maxOutValue - minOutValue;
     float propotionKoef = 1;
     // With an empty input range the factor stays 1, so the result is minOutValue plus the raw
     // offset from minInValue.
-    if (temp1>0)
-        propotionKoef = temp2 / (temp1);
+    if (inRange>0)
+        propotionKoef = outRange / (inRange);
     return minOutValue + ((curValue - minInValue)) * propotionKoef;
 }
 
@@ -361,9 +361,9 @@ public float GetDPos()
         // Closes one eighth of the gap to the marker per frame, with the forward step capped at
         // 0.6; a backward step is not capped. Example: marker 10, body 2 gives a step of 1,
         // capped, so 2.6.
-        float temp = (markerPos - objPos) / 8f;
-        temp = (temp > 0.6f) ? 0.6f : temp;
-        return (objPos + temp); 
+        float step = (markerPos - objPos) / 8f;
+        step = (step > 0.6f) ? 0.6f : step;
+        return (objPos + step); 
     }
 
     /// <summary>
@@ -389,12 +389,12 @@ public float GetDPos()
             return;
         }
 
-        float tempDiff = transformCached.position.z;
-        float temp = getNewPos(markerMovePos, transformCached.position.z);
+        float previousZ = transformCached.position.z;
+        float newZ = getNewPos(markerMovePos, transformCached.position.z);
         // Measured before the move, so dPos is this frame's actual step.
-        dPos = temp - tempDiff;
+        dPos = newZ - previousZ;
 
-        transformCached.position = new Vector3(transformCached.position.x, transformCached.position.y, temp);
+        transformCached.position = new Vector3(transformCached.position.x, transformCached.position.y, newZ);
         if (!isEndGame)
         {
             RoadObstacle nextObstacle = GameController.Instance.roadGenerator.getClothestObstacle();
