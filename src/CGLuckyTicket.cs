@@ -390,19 +390,19 @@ public class CGLuckyTicket : MonoBehaviour
 			//Selecting the "light-block" for the rarity banner
             switch(pInfoList[randValue].category)
             {
-                case 0:
+                case GMProductInfo.Category.Defualt:
                     bonusCategoriesBackList[i].color = new Color(46f/255f,73f/255f,255f/255f);
                     break;
 
-                case 1:
+                case GMProductInfo.Category.Plus1k:
                     bonusCategoriesBackList[i].color = new Color(17f/255f,89f/255f,56f/255f);
                     break;
 
-                case 2:
+                case GMProductInfo.Category.Plus5k:
                     bonusCategoriesBackList[i].color = new Color(61f/255f,5f/255f,104f/255f);
                     break;
                 
-                case 10:
+                case GMProductInfo.Category.Plus10k:
                     bonusCategoriesBackList[i].color = new Color(61f/255f,5f/255f,104f/255f);
                     break;
 
@@ -440,19 +440,19 @@ public class CGLuckyTicket : MonoBehaviour
 
 			switch(pI.category)
 			{
-				case 0:
+				case GMProductInfo.Category.Defualt:
 					category = ScriptLocalization.Get("item_common");
 					break;
 
-				case 1:
+				case GMProductInfo.Category.Plus1k:
 					category = ScriptLocalization.Get("item_rare");
 					break;
 
-				case 2:
+				case GMProductInfo.Category.Plus5k:
 					category = ScriptLocalization.Get("item_epic");
 					break;
 
-                case 10:
+                case GMProductInfo.Category.Plus10k:
                     category = ScriptLocalization.Get("item_epic");
                     break;
 
@@ -865,15 +865,15 @@ public class CGLuckyTicket : MonoBehaviour
 			Statistics.SendEvent("VEHICLE", "Unlock", pInfos[N].name, 0);
 			GameController.Instance.achievmentsManager.VehicleUnlocked(pInfos[N], false);
 		}
-		if(pInfos[N].category == 0)
+		if(pInfos[N].category == GMProductInfo.Category.Defualt)
 		{
 			GameController.Instance.audioController.playAudio(GameController.Instance.canvasGame.gameObject, winCommon, true);
 		}
-		else if(pInfos[N].category == 1)
+		else if(pInfos[N].category == GMProductInfo.Category.Plus1k)
 		{
 			GameController.Instance.audioController.playAudio(GameController.Instance.canvasGame.gameObject, winRare, true);
 		}
-		else if(pInfos[N].category == 2)
+		else if(pInfos[N].category == GMProductInfo.Category.Plus5k)
 		{
 			GameController.Instance.audioController.playAudio(GameController.Instance.canvasGame.gameObject, winEpic, true);
 		}
