@@ -42,9 +42,9 @@ public class ServerTime : MonoBehaviour {
 		// Bytes 40 to 47 are the transmit timestamp: 32-bit seconds since 1900, then a 32-bit
 		// fraction. (fraction * 1000) >> 32 turns the fraction into milliseconds, so 0x80000000
 		// gives 500. The result is UTC.
-		ulong i1 = ((ulong)Req[40] << 24) | ((ulong)Req[41] << 16) | ((ulong)Req[42] << 8) | Req[43];
-		ulong i2 = ((ulong)Req[44] << 24) | ((ulong)Req[45] << 16) | ((ulong)Req[46] << 8) | Req[47];
-		ulong Mills = (i1 * 1000) + ((i2 * 1000) >> 32);
+		ulong seconds = ((ulong)Req[40] << 24) | ((ulong)Req[41] << 16) | ((ulong)Req[42] << 8) | Req[43];
+		ulong fraction = ((ulong)Req[44] << 24) | ((ulong)Req[45] << 16) | ((ulong)Req[46] << 8) | Req[47];
+		ulong Mills = (seconds * 1000) + ((fraction * 1000) >> 32);
 		dt = new DateTime(1900,1,1).AddMilliseconds((long)Mills);
 
 		return dt;
