@@ -154,17 +154,10 @@ public class GeneratorPool : MonoBehaviour
                                 return getPoolComponent<T>(pooledObj.GO);
                             }
                         }
-                        if (!onlyPooled)
-                        {
-                            return instantiateNewObject<T>(objectPrefabs[n]);
-                        }
                     }
-                    else
+                    if (!onlyPooled)
                     {
-                        if (!onlyPooled)
-                        {
-                            return instantiateNewObject<T>(objectPrefabs[n]);
-                        }
+                        return instantiateNewObject<T>(objectPrefabs[n]);
                     }
                 }
                 break;
